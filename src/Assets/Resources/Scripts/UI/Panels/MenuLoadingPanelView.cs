@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+public class MenuLoadingPanelView : MonoBehaviour
+{
+    public MenuLoadingPanelView()
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class InGameDebugText : MonoBehaviour
+{
+    private static InGameDebugText myInstance;
+		
+	
+	public void LogTextLine(string toLog)
+	{
+	}
+}

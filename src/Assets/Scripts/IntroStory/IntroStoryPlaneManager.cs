@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class IntroStoryPlaneManager : MonoBehaviour
+{
+	public GameObject prefabAnimatedPlane;
+	public int numStartingPlanes;
+	
+	void Start()
+	{
+	}
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class DialogLocationFailController : DialogLocationResultsDialog
+{
+	#region Constructors
+
+	public DialogLocationFailController()
+	{
+	}
+
+	#endregion
+
+	#region Methods
+
+	public void LoadModel(List<GameNotification> pendingNotes)
+	{
+		this.pendingNotifications = pendingNotes;
+	}
+
+	public override void Show()
+	{
+		base.Show();
+
+		this.textTitle.Text = Localization.GetString(Localization.StringKey.UI_LocationFailed);
+
+		AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogLocationFailAppear);
+	}
+
+	public override void ConfirmDialog()
+	{
+		base.ConfirmDialog();
+
+		// The last result then kicks off the end callback when its animation is done.
+	}
+
+	protected override void AnimationDelegateShowItemStart(EZAnimation anim)
+	{
+		base.AnimationDelegateShowItemStart(anim);
+
+		AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogLocationFailItemAppear);
+	}
+
+	#endregion
+
+}
