@@ -110,7 +110,7 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
             bool chosenIsSanity = (RandFuncs.RndRange(2) == 0);
             foreach(Investigator current in e.GetAllInvestigators())
             {
-                if(current.Status == Investigator.AvatarStatus.Alive )
+                if(current.Status == Investigator.InvestigatorState.Playable )
                 {
                     if(chosenIsSanity)
                         current.SetMaxStamina(current.MaxStamina-1);
@@ -122,7 +122,7 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
         case AncientOne.AncientOneID.Nyarlathotep:
             foreach(Investigator current2 in GameModel.Instance.GetAllInvestigators())
             {
-                if(current2.Status == Investigator.AvatarStatus.Alive )
+                if(current2.Status == Investigator.InvestigatorState.Playable )
                 {
                     if(current2.NumberOfInventoryType(InventoryItem.InventoryType.Clue) <= 0)
                         current2.AffectSanity(-current2.CurrentSanity);
@@ -134,7 +134,7 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
         case AncientOne.AncientOneID.Ithaqua:
             foreach(Investigator current3 in GameModel.Instance.GetAllInvestigators())
             {
-                if(current3.Status == Investigator.AvatarStatus.Alive )
+                if(current3.Status == Investigator.InvestigatorState.Playable )
                 {
                     if(current3.NumberOfInventoryType(InventoryItem.InventoryType.Clue) <= 0)
                         current3.AffectStamina(-2);

@@ -1,4 +1,3 @@
-using ArkhamParser;
 
 public class DoomClock 
 {

@@ -862,7 +862,7 @@ public class GameModel {
         List<Investigator> focusers = new List<Investigator>();
         foreach ( Investigator focuser in possibles ) {
             if ( !focusingInvestigators.Contains( focuser ) ) {
-                if(focuser.Status != Investigator.InvestigatorStatus.Playable) {
+                if(focuser.Status != Investigator.InvestigatorState.Playable) {
                     continue;
                 }
                 focusers.Add( focuser );
@@ -886,7 +886,7 @@ public class GameModel {
 
 
         foreach ( Investigator invest in investigators ) {
-            if ( invest.Status == Investigator.InvestigatorStatus.Playable ) {
+            if ( invest.Status == Investigator.InvestigatorState.Playable ) {
                 playable.Add( invest );
             }
         }
@@ -904,7 +904,7 @@ public class GameModel {
 
         foreach ( Investigator investigator in investigators ) {
             if ( investigator.Location.ID == idToCheck ) {
-                if ( investigator.Status == Investigator.InvestigatorStatus.Playable ) {
+                if ( investigator.Status == Investigator.InvestigatorState.Playable ) {
                     retVal.Add( investigator );
                 }
             }
@@ -921,7 +921,7 @@ public class GameModel {
 
         bool foundNext = false;
         for ( int counter = 0; counter < investigators.Count; counter++ ) {
-            if ( investigators[ ( activeInvestigatorIndex + counter ) % investigators.Count ].Status == Investigator.InvestigatorStatus.Playable ) {
+            if ( investigators[ ( activeInvestigatorIndex + counter ) % investigators.Count ].Status == Investigator.InvestigatorState.Playable ) {
                 activeInvestigatorIndex = ( activeInvestigatorIndex + counter ) % investigators.Count;
                 activeInvestigator.InvestigatorBecameInactive();
                 activeInvestigator = investigators[ activeInvestigatorIndex ];
@@ -1602,7 +1602,7 @@ public class GameModel {
             case GameNotification.GameNotificationType.SanityAnyFull:
             case GameNotification.GameNotificationType.InvestigatorAbility_Psychologist:
                 foreach ( Investigator inv in investigators ) {
-                    if ( inv.CurrentSanity < inv.MaxSanity && inv.Status == Investigator.InvestigatorStatus.Playable ) {
+                    if ( inv.CurrentSanity < inv.MaxSanity && inv.Status == Investigator.InvestigatorState.Playable ) {
                         return true;
                     }
                 }
@@ -1620,7 +1620,7 @@ public class GameModel {
             case GameNotification.GameNotificationType.StaminaAnyFull:
             case GameNotification.GameNotificationType.InvestigatorAbility_Doctor:
                 foreach ( Investigator inv in investigators ) {
-                    if ( inv.CurrentStamina < inv.MaxStamina && inv.Status == Investigator.InvestigatorStatus.Playable ) {
+                    if ( inv.CurrentStamina < inv.MaxStamina && inv.Status == Investigator.InvestigatorState.Playable ) {
                         return true;
                     }
                 }

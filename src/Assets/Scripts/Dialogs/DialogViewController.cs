@@ -298,7 +298,7 @@ public class DialogViewController : MonoBehaviour
 
 		bool transitionNeeded = false;
 		float transitionWaitDuration = .5f;
-		if (toShow.shadeType == DialogBase.DialogShadeType.Standard) {
+		if (toShow.shadeType == DialogBase.DialogShadeType.All) {
 			if (imageShadeSansDice.gameObject.active) {
 				if (animShadeDice != null) {
 					animShadeDice.Stop();

@@ -158,7 +158,7 @@ public class GameController : MonoBehaviour {
 			yield return null;
 		}
 
-		header.transitionBlinds.SetBlindsPercent(1.0f);
+		header.transitionBlinds.SetBlindsPercent(1.0f, false, 0.0f, 0.0f);
 
 		header.ReloadModel();
 		locationPick.LoadModel();
@@ -181,14 +181,14 @@ public class GameController : MonoBehaviour {
 			if (!GameModel.Instance.GetIsAncientOneActive()) {
 				Camera.mainCamera.transform.position = midnightController.transform.position;
 				locationPick.SetActive(false);
-				NameplateView.Instance.HideNameplate();
+				NameplateView.Instance.HideNameplate(false);
 				midnightController.StartSequence();
 				while(midnightController.IsVisible) {
 					yield return new WaitForSeconds(kFrameRateLoad);
 				}
 				midnightController.Cleanup();
 				locationPick.SetActive(true);
-				NameplateView.Instance.ShowNameplate();
+				NameplateView.Instance.ShowNameplate(true);
 				Camera.mainCamera.transform.position = locationPick.transform.position;
 			}
 			midnightOccurred = false;
@@ -203,7 +203,7 @@ public class GameController : MonoBehaviour {
 		endTurnProcessing = false;
 
 		GameModel.Instance.FireAbilityInventoryAvailabilityNotifications();
-		if (GameModel.Instance.ActiveInvestigator.Status != Investigator.InvestigatorStatus.Healthy) {
+		if (GameModel.Instance.ActiveInvestigator.Status != Investigator.InvestigatorState.Playable) {
 			yield return new WaitForSeconds(header.transitionBlinds.AnimateBlindsStandardSpeed(1.0f));
 			StartAdvanceClockSequence();
 		} else {
@@ -263,7 +263,7 @@ public class GameController : MonoBehaviour {
 	bool midnightOccurred = false;
 	protected System.Collections.IEnumerator CoroutineLocationSuccessSequence() {
 
-		if (GameModel.Instance.ActiveInvestigator.Status != Investigator.InvestigatorStatus.Healthy) {
+		if (GameModel.Instance.ActiveInvestigator.Status != Investigator.InvestigatorState.Playable) {
 			StartAdvanceClockSequence();
 		}
 
@@ -369,7 +369,7 @@ public class GameController : MonoBehaviour {
 		eventProcessor.AddEventListener(GameNotification.GameNotificationType.Hastur_Global, HandleNotification);
 		eventProcessor.AddEventListener(GameNotification.GameNotificationType.Monster2OnLocation, HandleNotification);
 		eventProcessor.AddEventListener(GameNotification.GameNotificationType.GameOver_ElderSignVictory, HandleNotification);
-		eventProcessor.AddEventListener(GameNotification.GameNotificationType.GameOver_AllDead, HandleNotification);
+		eventProcessor.AddEventListener(GameNotification.GameNotificationType.GameOver_AllDead, GoToResults);
 		eventProcessor.AddEventListener(GameNotification.GameNotificationType.GameOver_Resign, HandleNotification);
 		//in regards to the dice colors, ancientoneview listens for these first, I don't know why
 		//specifically, but sending updated colors was crashing the game on device, so we move the

@@ -76,7 +76,7 @@ public class RollRequirement {
 		if (dieResult == Die.DieResult.TERROR) {
 			if (roll == RollRequirement.RollType.Terror|| roll == RollRequirement.RollType.PerilOrTerror || roll == RollRequirement.RollType.TerrorOrLore) return 1;
 		}
-		if (dieResult == Die.DieResult.INVESTIGATION && roll == RollRequirement.RollType.Investigation) {
+		if (dieResult == Die.DieResult.INVESTIGATION4 && roll == RollRequirement.RollType.Investigation) {
             return 4;
         }
         if (dieResult == Die.DieResult.INVESTIGATION3 && roll == RollRequirement.RollType.Investigation) {

@@ -197,7 +197,7 @@ public class ScoreKeeper
         numDead = 0;
         List<Investigator> investigators = GameModel.Instance.GetAllInvestigators();
         foreach (Investigator inv in investigators) {
-            if (inv.Status != Overworld.InvestigatorMap.InvestigatorState.Seaworthy) numDead ++;
+            if (inv.Status != Investigator.InvestigatorState.Playable) numDead ++;
         }
         toReturn += numDead * deadInvestigatorPoints;
         return toReturn;

@@ -1,0 +1,68 @@
+// Stand-in for the media server, the asset cache and the device: WWW, AssetBundle, Caching, iPhoneUtils,
+// iPhoneKeyboard. There is no network and no video here: a download answers at once with no error and a
+// bundle with no art; a movie call is recorded and returns. The app-store genuineness check stays in force:
+// it answers available and not genuine, and only a test's own call may set it genuine.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class AssetBundle : Object
+    {
+        public Object mainAsset { get { return null; } }
+        public void Unload(bool unloadAllLoadedObjects) { }
+    }
+
+    public class WWW : IDisposable
+    {
+        public string url { get; private set; }
+        public bool isDone { get { return true; } }
+        public float progress { get { return 1f; } }
+        public string error { get { return null; } }
+        public AssetBundle assetBundle { get; private set; }
+
+        public static WWW LoadFromCacheOrDownload(string url, int version)
+        {
+            WWW www = new WWW();
+            www.url = url;
+            www.assetBundle = new AssetBundle();
+            Caching.cached.Add(url);
+            return www;
+        }
+
+        public void Dispose() { }
+    }
+
+    public static class Caching
+    {
+        internal static readonly HashSet<string> cached = new HashSet<string>();
+
+        public static bool CleanCache() { cached.Clear(); return true; }
+    }
+
+    public enum iPhoneMovieControlMode { Full, Minimal, CancelOnTouch, Hidden }
+
+    public static class iPhoneUtils
+    {
+        internal static bool genuine;
+        internal static readonly List<string> moviesPlayed = new List<string>();
+
+        public static bool isApplicationGenuineAvailable { get { return true; } }
+        public static bool isApplicationGenuine { get { return genuine; } }
+
+        public static void PlayMovieURL(string url, Color bgColor, iPhoneMovieControlMode controlMode)
+        {
+            Debug.Log("iPhoneUtils.PlayMovieURL: " + url);
+            moviesPlayed.Add(url);
+        }
+    }
+
+    public static class iPhoneKeyboard
+    {
+        public static bool hideInput;
+        public static bool autorotateToPortrait;
+        public static bool autorotateToPortraitUpsideDown;
+        public static bool autorotateToLandscapeLeft;
+        public static bool autorotateToLandscapeRight;
+    }
+}
