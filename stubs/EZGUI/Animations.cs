@@ -44,7 +44,11 @@ public class EZAnimation
     {
         this.subject = subject;
         float[] current = Read();
-        if (mode == ANIM_MODE.To) { start = current; }
+        if (mode == ANIM_MODE.To)
+        {
+            if (dest == null) { dest = start; }
+            start = current;
+        }
         else if (mode == ANIM_MODE.From && dest == null) { dest = current; }
         else if (mode == ANIM_MODE.By)
         {
