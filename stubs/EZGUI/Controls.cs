@@ -130,22 +130,27 @@ public class AutoSpriteControlBase : AutoSpriteBase, IUIObject, IEZDragDrop
         DropHandled = false;
         DropTarget = target;
         Fire(new EZDragDropParams(EZDragDropEvent.Begin, this));
-        EZDragDropParams dropped = new EZDragDropParams(EZDragDropEvent.Dropped, this);
+        Tell(target, new EZDragDropParams(EZDragDropEvent.Dropped, this));
+        if (!DropHandled)
+        {
+            Tell(target, new EZDragDropParams(EZDragDropEvent.Cancelled, this));
+            Tell(target, new EZDragDropParams(EZDragDropEvent.CancelDone, this));
+        }
+    }
+
+    // Each event of a drop goes to the target's scripts (OnEZDragDrop), then to the control's delegates.
+    void Tell(GameObject target, EZDragDropParams parms)
+    {
         if (target != null)
         {
             foreach (MonoBehaviour script in target.GetComponentsInChildren<MonoBehaviour>())
             {
                 if (script.gameObject != target) { continue; }
                 MethodInfo m = script.GetType().GetMethod("OnEZDragDrop", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null) { m.Invoke(script, new object[] { dropped }); }
+                if (m != null) { m.Invoke(script, new object[] { parms }); }
             }
         }
-        Fire(dropped);
-        if (!DropHandled)
-        {
-            Fire(new EZDragDropParams(EZDragDropEvent.Cancelled, this));
-            Fire(new EZDragDropParams(EZDragDropEvent.CancelDone, this));
-        }
+        Fire(parms);
     }
 
     void Fire(EZDragDropParams parms)

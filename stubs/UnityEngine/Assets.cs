@@ -69,9 +69,9 @@ namespace UnityEngine
             }
             // Art and sound are not in the sources: a blank placeholder of the asked kind stands for each.
             Object placeholder;
-            if (type == typeof(Texture2D) || type == typeof(Texture)) { placeholder = new Texture2D(1, 1); }
+            if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object)) { placeholder = new Texture2D(1, 1); }
             else if (type == typeof(GameObject)) { placeholder = new GameObject(Path.GetFileName(path)); ((GameObject)placeholder).SetActive(false); }
-            else { placeholder = (Object)Activator.CreateInstance(type == typeof(Object) ? typeof(Texture2D) : type, true); }
+            else { placeholder = (Object)Activator.CreateInstance(type, true); }
             placeholder.name = Path.GetFileName(path);
             return placeholder;
         }
