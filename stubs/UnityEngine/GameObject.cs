@@ -38,11 +38,33 @@ namespace UnityEngine
             }
         }
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-        public void SetActive(bool value) { activeSelfFlag = value; }
+        public void SetActive(bool value)
+        {
+            activeSelfFlag = value;
+            WakeUp();
+        }
         public void SetActiveRecursively(bool state)
         {
             activeSelfFlag = state;
             foreach (Transform child in transform.children) { child.gameObject.SetActiveRecursively(state); }
+            WakeUp();
+        }
+
+        // A behaviour wakes (Awake, then OnEnable) the first time its object is active in the scene.
+        internal void WakeUp()
+        {
+            if (!activeInHierarchy) { return; }
+            foreach (Component c in components.ToArray())
+            {
+                MonoBehaviour mb = c as MonoBehaviour;
+                if (mb != null && !mb.awoken)
+                {
+                    mb.awoken = true;
+                    FrameLoop.Send(mb, "Awake");
+                    FrameLoop.Send(mb, "OnEnable");
+                }
+            }
+            foreach (Transform child in transform.children.ToArray()) { child.gameObject.WakeUp(); }
         }
 
         void Attach(Component c)
@@ -57,7 +79,7 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(c);
-            if (c is MonoBehaviour && activeInHierarchy) { FrameLoop.Send(c, "Awake"); FrameLoop.Send(c, "OnEnable"); }
+            WakeUp();
             return c;
         }
 
@@ -134,6 +156,11 @@ namespace UnityEngine
                 if (c is Transform) { continue; }
                 Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
                 CopyFields(c, cc);
+                if (cc is MonoBehaviour)
+                {
+                    ((MonoBehaviour)cc).awoken = false;
+                    ((MonoBehaviour)cc).started = false;
+                }
                 copy.Attach(cc);
                 cc.name = c.name;
                 map[c] = cc;
@@ -146,10 +173,7 @@ namespace UnityEngine
                 {
                     if (pair.Value is Component && !(pair.Value is Transform)) { Remap((Component)pair.Value, map); }
                 }
-                foreach (KeyValuePair<Object, Object> pair in new List<KeyValuePair<Object, Object>>(map))
-                {
-                    if (pair.Value is MonoBehaviour && ((Component)pair.Value).gameObject.activeInHierarchy) { FrameLoop.Send((Component)pair.Value, "Awake"); }
-                }
+                copy.WakeUp();
             }
             return copy;
         }

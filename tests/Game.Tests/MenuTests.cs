@@ -294,7 +294,6 @@ public class MenuTests
         menu.helpPanel = help;
         Scene.Fill(menu);
         holder.SetActive(true);
-        FrameLoop.Send(menu, "Awake");
         Scene.Frames(1.5f);
         return menu;
     }
