@@ -82,6 +82,14 @@ public class EZAnimation
     void Tick(float deltaTime)
     {
         if (!running) { return; }
+        // An animation whose subject was destroyed stops, without calling its delegates.
+        UnityEngine.Object target = subject as UnityEngine.Object;
+        if (!ReferenceEquals(target, null) && target.IsDestroyed)
+        {
+            running = false;
+            playing.Remove(this);
+            return;
+        }
         elapsed += deltaTime;
         if (elapsed < delay) { return; }
         if (!begun)

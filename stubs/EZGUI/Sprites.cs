@@ -78,7 +78,7 @@ public class AutoSpriteBase : SpriteBase
         int playing = animating;
         FrameLoop.After(0f, delegate
         {
-            if (playing != animating) { return; }
+            if (playing != animating || IsDestroyed) { return; }
             animating = 0;
             if (animCompleteDelegate != null) { animCompleteDelegate(this); }
         });
