@@ -65,7 +65,7 @@ public class AutoSpriteBase : SpriteBase
     public string animationPlayed;
     public bool animationPlayedInReverse;
 
-    public void PlayAnim(int index) { PlayAnim(index < animations.Length && animations[index] != null ? animations[index].name : index.ToString(), false); }
+    public void PlayAnim(int index) { PlayAnim(index >= 0 && index < animations.Length && animations[index] != null ? animations[index].name : index.ToString(), false); }
     public void PlayAnim(string anim) { PlayAnim(anim, false); }
     public void PlayAnimInReverse(string anim) { PlayAnim(anim, true); }
 
