@@ -482,7 +482,7 @@ public class LocationTests
         pick.previewView = Scene.Add<LocationPreviewView>();
         pick.previewView.entranceFirstAidView = Scene.Add<EntranceFirstAidView>();
         pick.previewView.entranceShopView = Scene.Add<EntranceShopView>();
-        pick.previewView.entranceLostAndFoundView = AddFilled<EntranceLostAndFoundView>();
+        pick.previewView.entranceLostAndFoundView = Scene.Add<EntranceLostAndFoundView>();
         pick.previewView.imagesInvestigators = Sprites(4);
         Scene.Frames(0.1f);
         return pick;
@@ -497,17 +497,6 @@ public class LocationTests
             if (sprite.gameObject.activeInHierarchy) { shown.Add(sprite.animationPlayed); }
         }
         return shown;
-    }
-
-    // A view whose Awake/OnEnable read its inspector fields: they are filled before it wakes, as in a scene.
-    private static T AddFilled<T>() where T : MonoBehaviour
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T view = go.AddComponent<T>();
-        Scene.Fill(view);
-        go.SetActive(true);
-        return view;
     }
 
     private static PackedSprite[] Sprites(int count)

@@ -26,13 +26,15 @@ public static class Scene
         iPhoneUtils.genuine = false;
     }
 
-    // A GameObject holding the view, with its stand-in fields filled and its tag set.
+    // A GameObject holding the view, with its stand-in fields filled before it wakes, and its tag set.
     public static T Add<T>(string tag = null) where T : MonoBehaviour
     {
         GameObject go = new GameObject(typeof(T).Name);
         if (tag != null) { go.tag = tag; }
+        go.SetActive(false);
         T view = go.AddComponent<T>();
         Fill(view);
+        go.SetActive(true);
         return view;
     }
 
