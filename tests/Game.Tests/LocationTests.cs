@@ -235,7 +235,8 @@ public class LocationTests
     }
 
     // Task rules (issue 5): a roll that falls short completes nothing; one that meets the task completes it and uses
-    // exactly the dice it needed, investigation points adding across dice; a die never meets two requirements.
+    // exactly the dice it needed, investigation points adding across dice (a four counting four); a die never meets
+    // two requirements.
     [Fact]
     public void ARollCompletesATaskWithExactlyTheDiceItNeeds()
     {
@@ -250,6 +251,8 @@ public class LocationTests
         Assert.Null(model.CompleteTask(clueAndTerror, model.GetAllDice()));
         Assert.False(clueAndTerror.IsPendingComplete);
         Assert.DoesNotContain(dice, d => d.State == Die.DieState.Used);
+        SetFaces(dice, Die.DieResult.INVESTIGATION4, Die.DieResult.TERROR, Die.DieResult.PERIL, Die.DieResult.PERIL, Die.DieResult.PERIL);
+        Assert.True(clueAndTerror.CanBeCompletedWithDice(model.GetAllDice()));     // four investigation on one die
 
         SetFaces(dice, Die.DieResult.INVESTIGATION2, Die.DieResult.TERROR, Die.DieResult.LORE, Die.DieResult.INVESTIGATION1, Die.DieResult.TERROR);
         List<Die> used = model.CompleteTask(clueAndTerror, model.GetAllDice());
