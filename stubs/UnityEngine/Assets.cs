@@ -93,7 +93,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh = new Mesh();
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Collider : Component
@@ -103,8 +102,6 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 size = Vector3.one;
-        public Vector3 center = Vector3.zero;
     }
 
     // A camera that maps world to screen one to one: there is no view here to project onto.
@@ -134,9 +131,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
-        public bool mute;
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = clip != null; }
@@ -147,13 +141,11 @@ namespace UnityEngine
     public class ParticleEmitter : Component
     {
         public bool emit;
-        public void Emit() { }
         public void ClearParticles() { }
     }
 
     public class ParticleAnimator : Component
     {
-        public bool autodestruct;
         public Color[] colorAnimation = new Color[0];
     }
 }

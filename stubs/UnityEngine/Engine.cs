@@ -26,7 +26,6 @@ namespace UnityEngine
         static System.Random generator = new System.Random();
 
         public static int seed { set { generator = new System.Random(value); } }
-        public static float value { get { return (float)generator.NextDouble(); } }
 
         // The int form never returns max, the float form may.
         public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }

@@ -14,7 +14,6 @@ namespace UnityEngine
         bool activeSelfFlag = true;
 
         public string tag = "Untagged";
-        public int layer;
         public Transform transform { get; private set; }
         public GameObject gameObject { get { return this; } }
 
@@ -116,7 +115,6 @@ namespace UnityEngine
             foreach (GameObject go in Live()) { if (go.tag == tag && go.activeInHierarchy) { return go; } }
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             List<GameObject> found = new List<GameObject>();
@@ -144,7 +142,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(name);
             copy.tag = tag;
-            copy.layer = layer;
             copy.activeSelfFlag = activeSelfFlag;
             map[this] = copy;
             map[transform] = copy.transform;

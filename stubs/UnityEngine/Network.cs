@@ -1,4 +1,4 @@
-// Stand-in for the media server, the asset cache and the device: WWW, AssetBundle, Caching, iPhoneUtils,
+// Stand-in for the media server and the device: WWW, AssetBundle, iPhoneUtils,
 // iPhoneKeyboard. There is no network and no video here: a download answers at once with no error and a
 // bundle with no art; a movie call is recorded and returns. The app-store genuineness check stays in force:
 // it answers available and not genuine, and only a test's own call may set it genuine.
@@ -15,29 +15,18 @@ namespace UnityEngine
 
     public class WWW : IDisposable
     {
-        public string url { get; private set; }
         public bool isDone { get { return true; } }
-        public float progress { get { return 1f; } }
         public string error { get { return null; } }
         public AssetBundle assetBundle { get; private set; }
 
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
             WWW www = new WWW();
-            www.url = url;
             www.assetBundle = new AssetBundle();
-            Caching.cached.Add(url);
             return www;
         }
 
         public void Dispose() { }
-    }
-
-    public static class Caching
-    {
-        internal static readonly HashSet<string> cached = new HashSet<string>();
-
-        public static bool CleanCache() { cached.Clear(); return true; }
     }
 
     public enum iPhoneMovieControlMode { Full, Minimal, CancelOnTouch, Hidden }

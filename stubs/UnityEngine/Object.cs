@@ -109,7 +109,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { FrameLoop.StopCoroutines(this, methodName); }
         public void StopCoroutine(IEnumerator routine) { FrameLoop.StopCoroutine(routine); }
-        public void StopAllCoroutines() { FrameLoop.StopCoroutines(this, null); }
     }
 
     public sealed class Coroutine

@@ -33,16 +33,7 @@ namespace UnityEngine
             }
         }
 
-        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
-
-        public Transform Find(string childName)
-        {
-            foreach (Transform child in children) { if (child.gameObject.name == childName) { return child; } }
-            return null;
-        }
 
         public Vector3 position
         {
@@ -74,7 +65,5 @@ namespace UnityEngine
 
         public void Translate(Vector3 translation) { position = position + translation; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-        public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
-        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
     }
 }
