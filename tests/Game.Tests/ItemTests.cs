@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // J10 (items, spells, clues, abilities from the header's inventory) and J11 (the entrance), on the game
-// scene that GameScene (HeaderTests.cs) makes.
+// scene that GameScene (Scene.cs) makes.
 public class ItemTests
 {
     // J10: a revolver from the header's inventory, used through the instant-use dialog, adds the yellow die; a
@@ -266,8 +266,9 @@ public class ItemTests
     {
         Scene.Clear();
         UnityEngine.Random.seed = 7;
-        GameScene.NewGame(ids);
-        return GameModel.Instance;
+        GameModel model = Scene.NewGame(ids);
+        model.LocationLeave();
+        return model;
     }
 
     static GameController StartGame()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -41,7 +40,7 @@ public class LocationTests
         Assert.Equal(new List<string> { "DieLock_Green" }, QuickIcons(pick.smallView));
 
         GameController game = Scene.Add<GameController>(GameController.kTag);
-        game.header = Header();
+        game.header = Scene.Header();
         pick.LocationPlay();
         Assert.Same(target, model.ActiveLocation);
         Assert.Same(target, model.ActiveInvestigator.Location);
@@ -142,8 +141,7 @@ public class LocationTests
         DialogViewController dialogs = DialogViewController.Instance;
         DialogWildDieSelection wild = dialogs.dialogWildDie;
         wild.prefabSparkleBlast = Scene.Add<SparkleBlastView>().gameObject;
-        wild.selectionLore.scriptWithMethodToInvoke = wild;
-        wild.selectionLore.methodToInvoke = "OptionSelected";
+        Scene.Wire(wild.selectionLore, wild, "OptionSelected");
         play.diceView.prefabDieAddSparkleBlast = wild.prefabSparkleBlast;
 
         GameNotificationProcessor.Instance.PostNotification(new GameNotification(GameNotification.GameNotificationType.DieRed, 1), model);
@@ -279,8 +277,7 @@ public class LocationTests
     public void AMonsterOnAPartialSlotCarriesItsUncoveredRequirementsUntilItLeaves()
     {
         Scene.Clear();
-        NewGame(Investigator.InvestigatorID.PRIVATE_EYE);
-        GameModel model = GameModel.Instance;
+        GameModel model = Scene.NewGame(Investigator.InvestigatorID.PRIVATE_EYE);
         Location yuggoth = new LocationDeck().DrawPortal(Location.LocationID.Yuggoth);
         Task slot = yuggoth.Tasks[0];               // Partial: a peril (not covered by a monster) and a terror (covered)
         Monster byakhee = model.GetSpecificMonsterFromPool(Monster.MonsterID.BYAKHEE);   // a lore
@@ -374,8 +371,7 @@ public class LocationTests
     private static GameObject AssistPrefab()
     {
         AssistView assist = Scene.Add<AssistView>();
-        assist.dropTargetView = Scene.Add<DieDropTargetView>();
-        assist.dropTargetView.transform.parent = assist.transform;
+        assist.dropTargetView = Scene.Child<DieDropTargetView>(assist);
         assist.prefabSparkleBlast = Scene.Add<SparkleBlastView>().gameObject;
         return assist.gameObject;
     }
@@ -397,8 +393,8 @@ public class LocationTests
         CommonScene();
         NameplateView.Instance.tentacleView = Scene.Add<TentacleView>();
         NameplateView.Instance.tentacleView.tentacles = new List<PackedSprite>();
-        Header();
-        Dialogs();
+        Scene.Header();
+        Scene.Dialogs().Paused = false;
         TaskView.CreateLocationTaskIcons();
         GameOptions.Instance.HelpVideo4Watched = true;
 
@@ -416,21 +412,7 @@ public class LocationTests
         play.playView = Scene.Add<LocationPlayView>();
         GameObject taskIcon = Scene.Add<TaskIconView>().gameObject;
         play.playView.taskViews = new TaskView[5];
-        for (int i = 0; i < 5; i++)
-        {
-            TaskView task = Scene.Add<TaskView>();
-            task.icon.AddComponent<MeshFilter>();
-            task.icon.AddComponent<MeshRenderer>();
-            task.prefabTaskIcon = taskIcon;
-            task.taskIconLocations = new Transform[6];
-            for (int j = 0; j < 6; j++)
-            {
-                GameObject spot = new GameObject("iconSpot" + j);
-                spot.transform.parent = task.transform;
-                task.taskIconLocations[j] = spot.transform;
-            }
-            play.playView.taskViews[i] = task;
-        }
+        for (int i = 0; i < 5; i++) { play.playView.taskViews[i] = Scene.Task(taskIcon); }
         play.infoView = Scene.Add<LocationInfoView>();
         play.assistParentView = Scene.Add<AssistParentView>();
         Scene.Frames(0.1f);
@@ -457,8 +439,7 @@ public class LocationTests
         Scene.Add<AudioManager>("AudioManager");
         Scene.Add<ResourceWrapper>();
         NameplateView nameplate = Scene.Add<NameplateView>("Nameplate");
-        nameplate.buttonNormal.scriptWithMethodToInvoke = nameplate;
-        nameplate.buttonNormal.methodToInvoke = "StateToggledNormal";
+        Scene.Wire(nameplate.buttonNormal, nameplate, "StateToggledNormal");
     }
 
     // The scene's part for the pick view: the map with its spawn points and location views, the small view with
@@ -467,14 +448,7 @@ public class LocationTests
     {
         CommonScene();
         LocationPickViewController pick = Scene.Add<LocationPickViewController>(LocationPickViewController.kTag);
-        pick.mapView = Scene.Add<MapView>();
-        pick.mapView.allSpawnLocations = new List<GameObject>();
-        for (int i = 0; i < 12; i++) { pick.mapView.allSpawnLocations.Add(new GameObject("spawn" + i)); }
-        pick.mapView.prefabLocation = Scene.Add<MapLocationView>();
-        pick.mapView.prefabLocation.imageRings = new List<PackedSprite>();
-        pick.mapView.entranceLocation = Scene.Add<MapLocationView>();
-        pick.mapView.entranceLocation.imageRings = new List<PackedSprite>();
-        pick.mapView.meshSelectedIcon.gameObject.AddComponent<MeshRenderer>();
+        pick.mapView = Scene.Map();
 
         pick.smallView = Scene.Add<LocationPickSmallView>();
         GameObject icon = new GameObject("icon");
@@ -514,43 +488,12 @@ public class LocationTests
     private static DialogViewController ResultScene()
     {
         Scene.Add<AudioManager>("AudioManager");
-        Header();
-        DialogViewController dialogs = Dialogs();
+        Scene.Header();
+        DialogViewController dialogs = Scene.Dialogs();
+        dialogs.Paused = false;
         dialogs.dialogLocationSuccess.locationResults = ResultViews(6);
         dialogs.dialogLocationFail.locationResults = ResultViews(6);
         Scene.Frames(0.1f);
-        return dialogs;
-    }
-
-    // The header with the parts the paths use: blinds, the three mini views that take input, the dice pool view,
-    // and the notification that flies into it.
-    private static HeaderViewController Header()
-    {
-        HeaderViewController header = Scene.Add<HeaderViewController>(HeaderViewController.kTag);
-        header.transitionBlinds = Scene.Add<TransitionBlindsView>();
-        header.ancientOneMiniView = Scene.Add<AncientOneHeaderView>();
-        header.investigatorMiniView = Scene.Add<InvestigatorHeaderView>();
-        header.investigatorMiniView.inventoryView = Scene.Add<InventoryListView>();
-        header.doomClockMiniView = Scene.Add<DoomClockHeaderView>();
-        header.dicePoolMiniView = Scene.Add<DicePoolHeaderView>();
-        header.prefabNotificationView = Scene.Add<HeaderNotificationView>();
-        return header;
-    }
-
-    // The dialog manager with every dialog it sets up, each hidden as the manager keeps them, and its queue running.
-    private static DialogViewController Dialogs()
-    {
-        DialogViewController dialogs = Scene.Add<DialogViewController>(DialogViewController.kTag);
-        foreach (FieldInfo field in typeof(DialogViewController).GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            if (!typeof(DialogBase).IsAssignableFrom(field.FieldType)) { continue; }
-            GameObject go = new GameObject(field.FieldType.Name);
-            go.SetActive(false);
-            Component dialog = go.AddComponent(field.FieldType);
-            Scene.Fill(dialog);
-            field.SetValue(dialogs, dialog);
-        }
-        dialogs.Paused = false;
         return dialogs;
     }
 
@@ -572,13 +515,6 @@ public class LocationTests
         return views;
     }
 
-    // A new game for the given investigators against Azathoth, with the listeners of earlier games dropped.
-    private static void NewGame(params Investigator.InvestigatorID[] ids)
-    {
-        GameNotificationProcessor.Instance.RemoveAllEventListeners();
-        GameModel.Instance.StartNewGame(AncientOne.AncientOneID.Azathoth, new List<Investigator.InvestigatorID>(ids));
-    }
-
     // A new game for the Private Eye whose board holds the given location: the deck is shuffled from seed 1 on
     // until it is drawn.
     private static Location NewGameWith(Location.LocationID id)
@@ -586,7 +522,7 @@ public class LocationTests
         for (int seed = 1; seed < 1000; seed++)
         {
             UnityEngine.Random.seed = seed;
-            NewGame(Investigator.InvestigatorID.PRIVATE_EYE);
+            Scene.NewGame(Investigator.InvestigatorID.PRIVATE_EYE);
             foreach (Location loc in GameModel.Instance.GetAvailableLocations())
             {
                 if (loc.ID == id) { return loc; }

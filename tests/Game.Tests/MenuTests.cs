@@ -72,7 +72,7 @@ public class MenuTests
 
         Scene.Add<HeaderViewController>(HeaderViewController.kTag);
         DialogNewInvestigator turn = Scene.Add<DialogNewInvestigator>();
-        turn.meshInvestigatorImage.gameObject.AddComponent<MeshRenderer>();
+        Scene.WithRenderers(turn);
         turn.LoadModel(active);
         turn.Show();
         UnityEngine.Object.Destroy(turn.gameObject);
@@ -103,10 +103,10 @@ public class MenuTests
         menu.mainPanelView.ButtonOptionsPressed();
         Scene.Frames(1f);
         MenuOptionsView options = menu.mainPanelView.optionsView;
-        Wire(options.toggleMusic, options, "ToggleMusic");
-        Wire(options.toggleSFx, options, "ToggleSFx");
-        Wire(options.buttonResetTutorials, options, "ResetTutorials");
-        Wire(options.buttonRedownloadCache, options, "RedownloadCache");
+        Scene.Wire(options.toggleMusic, options, "ToggleMusic");
+        Scene.Wire(options.toggleSFx, options, "ToggleSFx");
+        Scene.Wire(options.buttonResetTutorials, options, "ResetTutorials");
+        Scene.Wire(options.buttonRedownloadCache, options, "RedownloadCache");
         Assert.Equal(0, options.toggleMusic.StateNum);
 
         options.toggleMusic.Press();
@@ -257,60 +257,42 @@ public class MenuTests
         Scene.Add<VideoCanvasView>(VideoCanvasView.kTag);
 
         MenuMainPanelView main = Scene.Add<MenuMainPanelView>();
-        main.optionsView = Child<MenuOptionsView>(main);
-        main.scoresView = Child<MenuScoresView>(main);
+        main.optionsView = Scene.Child<MenuOptionsView>(main);
+        main.scoresView = Scene.Child<MenuScoresView>(main);
         main.scoresView.scoreViews = new List<MenuScoreItemView>();
-        for (int i = 0; i < 10; i++) { main.scoresView.scoreViews.Add(Child<MenuScoreItemView>(main.scoresView)); }
-        main.creditsView = Child<MenuCreditsView>(main);
-        main.howToPlayView = Child<MenuHowToPlayView>(main);
+        for (int i = 0; i < 10; i++) { main.scoresView.scoreViews.Add(Scene.Child<MenuScoreItemView>(main.scoresView)); }
+        main.creditsView = Scene.Child<MenuCreditsView>(main);
+        main.howToPlayView = Scene.Child<MenuHowToPlayView>(main);
 
         MenuInvestigatorPickView pick = Scene.Add<MenuInvestigatorPickView>();
-        pick.progressSanity = Child<CircularProgressView>(pick);
-        pick.progressStamina = Child<CircularProgressView>(pick);
-        pick.startingItems = Child<LocationResultView>(pick);
-        pick.startingItems.imageRewards = new PackedSprite[] { Child<PackedSprite>(pick.startingItems), Child<PackedSprite>(pick.startingItems), Child<PackedSprite>(pick.startingItems) };
-        pick.poolTarget = Child<MenuInvestigatorPickPoolTargetView>(pick);
+        pick.progressSanity = Scene.Child<CircularProgressView>(pick);
+        pick.progressStamina = Scene.Child<CircularProgressView>(pick);
+        pick.startingItems = Scene.Child<LocationResultView>(pick);
+        pick.startingItems.imageRewards = new PackedSprite[] { Scene.Child<PackedSprite>(pick.startingItems), Scene.Child<PackedSprite>(pick.startingItems), Scene.Child<PackedSprite>(pick.startingItems) };
+        pick.poolTarget = Scene.Child<MenuInvestigatorPickPoolTargetView>(pick);
         pick.investigatorButtons = new List<MenuInvestigatorPickDragView>();
-        for (int i = 0; i < 5; i++) { pick.investigatorButtons.Add(Child<MenuInvestigatorPickDragView>(pick)); }
+        for (int i = 0; i < 5; i++) { pick.investigatorButtons.Add(Scene.Child<MenuInvestigatorPickDragView>(pick)); }
         pick.pickedInvestigators = new List<MenuInvestigatorPickDropTargetView>();
-        for (int i = 0; i < 4; i++) { pick.pickedInvestigators.Add(Child<MenuInvestigatorPickDropTargetView>(pick)); }
-        Wire(pick.buttonStart, pick, "StartButtonPressed");
+        for (int i = 0; i < 4; i++) { pick.pickedInvestigators.Add(Scene.Child<MenuInvestigatorPickDropTargetView>(pick)); }
+        Scene.Wire(pick.buttonStart, pick, "StartButtonPressed");
 
         MainMenuDialog dialog = Scene.Add<MainMenuDialog>();
-        Wire(dialog.buttonConfirm, dialog, "DialogConfirmed");
-        Wire(dialog.buttonCancel, dialog, "DialogCancelled");
+        Scene.Wire(dialog.buttonConfirm, dialog, "DialogConfirmed");
+        Scene.Wire(dialog.buttonCancel, dialog, "DialogCancelled");
 
         HelpViewController help = Scene.Add<HelpViewController>();
         help.prefabListItem = new GameObject("HelpListItem");
         help.prefabListItem.AddComponent<UIListItem>().Text = "";
 
-        GameObject holder = new GameObject("MenuSystemViewController");
-        holder.tag = MenuSystemViewController.kTag;
-        holder.SetActive(false);
-        MenuSystemViewController menu = holder.AddComponent<MenuSystemViewController>();
+        MenuSystemViewController menu = Scene.Hidden<MenuSystemViewController>();
+        menu.tag = MenuSystemViewController.kTag;
         menu.mainPanelView = main;
         menu.investigatorPanelView = pick;
         menu.dialogMainMenu = dialog;
         menu.helpPanel = help;
-        Scene.Fill(menu);
-        holder.SetActive(true);
+        menu.gameObject.SetActive(true);
         Scene.Frames(1.5f);
         return menu;
-    }
-
-    // A view on a child object of the parent view, as the scene nests them.
-    private static T Child<T>(Component parent) where T : MonoBehaviour
-    {
-        T view = Scene.Add<T>();
-        view.transform.parent = parent.transform;
-        return view;
-    }
-
-    // The inspector's link from a button to the method its tap calls.
-    private static void Wire(AutoSpriteControlBase button, MonoBehaviour script, string method)
-    {
-        button.scriptWithMethodToInvoke = script;
-        button.methodToInvoke = method;
     }
 
     // What a save must keep: the ancient one, the clock, the locations and their monsters, the team.

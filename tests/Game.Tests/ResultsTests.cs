@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -79,10 +78,8 @@ public class ResultsTests
         Assert.True(pause.gameObject.activeSelf);
         Assert.Equal("20", pause.textScore.Text);
 
-        pause.buttonMusic.scriptWithMethodToInvoke = pause;
-        pause.buttonMusic.methodToInvoke = "ToggleMusic";
-        pause.buttonSFx.scriptWithMethodToInvoke = pause;
-        pause.buttonSFx.methodToInvoke = "ToggleSFx";
+        Scene.Wire(pause.buttonMusic, pause, "ToggleMusic");
+        Scene.Wire(pause.buttonSFx, pause, "ToggleSFx");
         pause.buttonMusic.Press();
         pause.buttonSFx.Press();
         Assert.False(AudioManager.Instance.MusicEnabled);
@@ -149,17 +146,14 @@ public class ResultsTests
         for (int i = 0; i < 4; i++)
         {
             InvestigatorSelectBigView big = Scene.Add<InvestigatorSelectBigView>();
-            big.buttonSelect.scriptWithMethodToInvoke = big;
-            big.buttonSelect.methodToInvoke = "InvestigatorSelected";
+            Scene.Wire(big.buttonSelect, big, "InvestigatorSelected");
             teamDialog.bigInvestigatorSelect[i] = big;
         }
-        teamDialog.progressSanity = AddProgressCircle();
-        teamDialog.progressStamina = AddProgressCircle();
+        teamDialog.progressSanity = Scene.ProgressCircle();
+        teamDialog.progressStamina = Scene.ProgressCircle();
         teamDialog.listInventoryView = Scene.Add<InventoryListView>();
-        GameObject itemPrefab = new GameObject("InventoryItem");
-        itemPrefab.SetActive(false);
+        GameObject itemPrefab = Scene.Hidden<InventoryItemView>().gameObject;
         itemPrefab.AddComponent<UIListItemContainer>();
-        Scene.Fill(itemPrefab.AddComponent<InventoryItemView>());
         teamDialog.listInventoryView.prefabActionView = itemPrefab;
 
         header.investigatorMiniView.buttonInvestigator.Press();
@@ -181,7 +175,7 @@ public class ResultsTests
         DialogAncientOneInfo aoDialog = DialogViewController.Instance.dialogAOInfo;
         aoDialog.doomIcons = new List<DoomTrackIconView>();
         for (int i = 0; i < 16; i++) { aoDialog.doomIcons.Add(Scene.Add<DoomTrackIconView>()); }
-        aoDialog.progressElderSign = AddProgressCircle();
+        aoDialog.progressElderSign = Scene.ProgressCircle();
         AncientOne azathoth = GameModel.Instance.ActiveAncientOne;
         header.ancientOneMiniView.buttonAncientOne.Press();
         Scene.Frames(1f);
@@ -227,10 +221,8 @@ public class ResultsTests
     public void NewGameUniqueDeckDealsUniqueItemsThatAddDice()
     {
         Scene.Clear();
-        GameNotificationProcessor.Instance.RemoveAllEventListeners();
-        GameModel model = GameModel.Instance;
         // The Nun's turn frees any die that a dealt location locks.
-        model.StartNewGame(AncientOne.AncientOneID.Azathoth, new List<Investigator.InvestigatorID> { Investigator.InvestigatorID.NUN });
+        GameModel model = Scene.NewGame(Investigator.InvestigatorID.NUN);
         List<string> uniqueIDs = new List<string>();
         foreach (string name in Enum.GetNames(typeof(InventoryItem.InventoryID))) { if (name.StartsWith("Unique_")) { uniqueIDs.Add(name); } }
         GameNotificationProcessor.Instance.PostNotification(new GameNotification(GameNotification.GameNotificationType.UniqueItemCurrent, uniqueIDs.Count - 1), null);
@@ -261,16 +253,14 @@ public class ResultsTests
     private static ResultsViewController LoseAGameWithSixElderSigns()
     {
         Scene.Clear();
-        GameNotificationProcessor.Instance.RemoveAllEventListeners();
         Leaderboard.Instance.ResetLeaderboard();
-        GameModel model = GameModel.Instance;
-        model.StartNewGame(AncientOne.AncientOneID.Azathoth, new List<Investigator.InvestigatorID> { Investigator.InvestigatorID.PRIVATE_EYE, Investigator.InvestigatorID.NUN });
+        GameModel model = Scene.NewGame(Investigator.InvestigatorID.PRIVATE_EYE, Investigator.InvestigatorID.NUN);
         GameNotificationProcessor.Instance.PostNotification(new GameNotification(GameNotification.GameNotificationType.ElderSign, 6), null);
         foreach (Investigator lost in model.GetAllInvestigators()) { lost.AffectStamina(-99); }
         model.NextInvestigator();
         Assert.Equal(GameModel.GameOverReason.AllDeadDefeat, model.EndReason);
 
-        AddServices();
+        Scene.Services();
         ResultsViewController results = Scene.Add<ResultsViewController>(ResultsViewController.kTag);
         results.scoreView = Scene.Add<ResultsScoreView>();
         results.scoreView.investigatorViews = new List<InvestigatorStatusView>();
@@ -285,55 +275,15 @@ public class ResultsTests
     private static HeaderViewController StartAGame()
     {
         Scene.Clear();
-        GameNotificationProcessor.Instance.RemoveAllEventListeners();
-        GameModel.Instance.StartNewGame(AncientOne.AncientOneID.Azathoth, new List<Investigator.InvestigatorID> { Investigator.InvestigatorID.PRIVATE_EYE, Investigator.InvestigatorID.NUN, Investigator.InvestigatorID.STUDENT });
+        Scene.NewGame(Investigator.InvestigatorID.PRIVATE_EYE, Investigator.InvestigatorID.NUN, Investigator.InvestigatorID.STUDENT);
         GameModel.Instance.GetAllInvestigators()[2].AffectStamina(-99);
 
-        AddServices();
-        HeaderViewController header = Scene.Add<HeaderViewController>(HeaderViewController.kTag);
-        header.transitionBlinds = Scene.Add<TransitionBlindsView>();
-        header.ancientOneMiniView = Scene.Add<AncientOneHeaderView>();
-        header.investigatorMiniView = Scene.Add<InvestigatorHeaderView>();
-        header.investigatorMiniView.inventoryView = Scene.Add<InventoryListView>();
-        header.doomClockMiniView = Scene.Add<DoomClockHeaderView>();
-        header.dicePoolMiniView = Scene.Add<DicePoolHeaderView>();
-
-        // The dialog manager holds every dialog, each hidden on its own object as the scene has them.
-        DialogViewController dialogs = Scene.Add<DialogViewController>(DialogViewController.kTag);
-        foreach (FieldInfo field in typeof(DialogViewController).GetFields())
-        {
-            if (!typeof(DialogBase).IsAssignableFrom(field.FieldType)) { continue; }
-            GameObject go = new GameObject(field.Name);
-            go.SetActive(false);
-            Component dialog = go.AddComponent(field.FieldType);
-            Scene.Fill(dialog);
-            field.SetValue(dialogs, dialog);
-        }
-
+        Scene.Services();
+        HeaderViewController header = Scene.Header();
+        DialogViewController dialogs = Scene.Dialogs();
         header.SetActive(true);
         Scene.Frames(0.1f);
         dialogs.Paused = false;   // as the game's start sequence does
         return header;
-    }
-
-    // A progress circle whose sprite has its eleven frames ("0" to "10"), as the scene's art gives it.
-    private static CircularProgressView AddProgressCircle()
-    {
-        CircularProgressView circle = Scene.Add<CircularProgressView>();
-        circle.imageCircleIcon.animations = new UVAnimation[11];
-        for (int i = 0; i < 11; i++)
-        {
-            circle.imageCircleIcon.animations[i] = new UVAnimation();
-            circle.imageCircleIcon.animations[i].name = i.ToString();
-        }
-        return circle;
-    }
-
-    // The objects every scene keeps: audio, resources and the video canvas.
-    private static void AddServices()
-    {
-        Scene.Add<ResourceWrapper>();
-        Scene.Add<AudioManager>("AudioManager");
-        Scene.Add<VideoCanvasView>(VideoCanvasView.kTag);
     }
 }

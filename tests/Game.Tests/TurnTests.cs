@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -53,7 +52,7 @@ public class TurnTests
     public void TheDoomClockStrikesMidnightAtTwelve()
     {
         Scene.Clear();
-        GameModel model = NewGame(Investigator.InvestigatorID.NUN);
+        GameModel model = Scene.NewGame(Investigator.InvestigatorID.NUN);
         int midnights = 0;
         GameNotificationProcessor.Instance.AddEventListener(GameNotification.GameNotificationType.Midnight, delegate { midnights++; });
 
@@ -74,7 +73,7 @@ public class TurnTests
     public void OnlyAGenuineCopyDrawsMythosCards()
     {
         Scene.Clear();
-        GameModel model = NewGame(Investigator.InvestigatorID.NUN);
+        GameModel model = Scene.NewGame(Investigator.InvestigatorID.NUN);
         MythosCard top = model.mythosDeck.PeekNextCard();
         model.NextMythosCard();
         model.NextMythosCard();
@@ -82,7 +81,7 @@ public class TurnTests
         Assert.Same(top, model.mythosDeck.PeekNextCard());
 
         iPhoneUtils.genuine = true;
-        model = NewGame(Investigator.InvestigatorID.NUN);
+        model = Scene.NewGame(Investigator.InvestigatorID.NUN);
         top = model.mythosDeck.PeekNextCard();
         model.NextMythosCard();
         Assert.Same(top, model.ActiveMythos);
@@ -121,7 +120,7 @@ public class TurnTests
     public void OnlyPlayableInvestigatorsTakeTurnsFocusOrAreHealed()
     {
         Scene.Clear();
-        GameModel model = NewGame(Investigator.InvestigatorID.NUN, Investigator.InvestigatorID.PROFESSOR,
+        GameModel model = Scene.NewGame(Investigator.InvestigatorID.NUN, Investigator.InvestigatorID.PROFESSOR,
             Investigator.InvestigatorID.AUTHOR, Investigator.InvestigatorID.MAGICIAN);
         List<Investigator> team = new List<Investigator>(model.GetAllInvestigators());
         team[1].AffectSanity(-team[1].CurrentSanity);
@@ -190,15 +189,6 @@ public class TurnTests
         RunUntil(delegate { return Application.loadedLevelName == "Results"; });
     }
 
-    // A new game of the given investigators against Azathoth, as the menu starts it, with nothing left
-    // listening from earlier games.
-    private static GameModel NewGame(params Investigator.InvestigatorID[] ids)
-    {
-        GameNotificationProcessor.Instance.RemoveAllEventListeners();
-        GameModel.Instance.StartNewGame(AncientOne.AncientOneID.Azathoth, new List<Investigator.InvestigatorID>(ids));
-        return GameModel.Instance;
-    }
-
     private static void Post(GameNotification.GameNotificationType type, int data)
     {
         GameNotificationProcessor.Instance.PostNotification(new GameNotification(type, data), null);
@@ -221,7 +211,7 @@ public class TurnTests
         for (int seed = 1; ; seed++)
         {
             UnityEngine.Random.seed = seed;
-            NewGame(ids);
+            Scene.NewGame(ids);
             List<Location> midnights = GameModel.Instance.GetLocationsWithMidnightEffects();
             if (midnightLocation == Location.LocationID.Entrance || (midnights.Count == 1 && midnights[0].ID == midnightLocation))
             {
@@ -229,75 +219,25 @@ public class TurnTests
             }
         }
 
-        Scene.Add<ResourceWrapper>();
-        Scene.Add<AudioManager>("AudioManager");
-        Scene.Add<VideoCanvasView>(VideoCanvasView.kTag);
+        Scene.Services();
         NameplateView nameplate = Scene.Add<NameplateView>("Nameplate");
         nameplate.tentacleView = Scene.Add<TentacleView>();
         nameplate.tentacleView.tentacles = new List<PackedSprite>();
 
-        HeaderViewController header = Scene.Add<HeaderViewController>(HeaderViewController.kTag);
-        header.transitionBlinds = Scene.Add<TransitionBlindsView>();
-        header.ancientOneMiniView = Scene.Add<AncientOneHeaderView>();
-        header.ancientOneMiniView.progressDoom = Progress();
-        header.ancientOneMiniView.progressElder = Progress();
-        header.investigatorMiniView = Scene.Add<InvestigatorHeaderView>();
-        header.investigatorMiniView.inventoryView = Scene.Add<InventoryListView>();
-        header.investigatorMiniView.progressSanity = Progress();
-        header.investigatorMiniView.progressStamina = Progress();
-        header.doomClockMiniView = Scene.Add<DoomClockHeaderView>();
-        header.dicePoolMiniView = Scene.Add<DicePoolHeaderView>();
-        header.dicePoolMiniView.dieIndicators = new List<DieHeaderView>();
-        header.prefabNotificationView = Scene.Add<HeaderNotificationView>();
-
-        DialogViewController dialogs = Scene.Add<DialogViewController>(DialogViewController.kTag);
-        foreach (FieldInfo field in typeof(DialogViewController).GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            if (typeof(DialogBase).IsAssignableFrom(field.FieldType))
-            {
-                // the dialogs wait hidden until they are shown
-                GameObject go = new GameObject(field.Name);
-                go.SetActive(false);
-                Component dialog = go.AddComponent(field.FieldType);
-                Scene.Fill(dialog);
-                WithRenderers(dialog);
-                field.SetValue(dialogs, dialog);
-            }
-        }
-
-        TaskView monsterTask = Scene.Add<TaskView>();
+        HeaderViewController header = Scene.Header();
+        DialogViewController dialogs = Scene.Dialogs();
+        TaskView monsterTask = Scene.Task(Scene.Hidden<TaskIconView>().gameObject);
         monsterTask.transform.parent = dialogs.dialogMonsterAppears.transform;
-        monsterTask.taskIconLocations = new Transform[6];
-        for (int i = 0; i < monsterTask.taskIconLocations.Length; i++)
-        {
-            GameObject spot = new GameObject("taskIcon" + i);
-            spot.transform.parent = monsterTask.transform;
-            monsterTask.taskIconLocations[i] = spot.transform;
-        }
-        monsterTask.prefabTaskIcon = Hidden<TaskIconView>().gameObject;
-        monsterTask.icon.AddComponent<MeshRenderer>();
         dialogs.dialogMonsterAppears.monsterTask = monsterTask;
 
         LocationPickViewController pick = Scene.Add<LocationPickViewController>(LocationPickViewController.kTag);
         pick.smallView = Scene.Add<LocationPickSmallView>();
         pick.smallView.prefabQuickIcon = Prefab<UIButton, PackedSprite>();
         pick.previewView = Scene.Add<LocationPreviewView>();
-        pick.previewView.entranceFirstAidView = Hidden<EntranceFirstAidView>();
-        pick.previewView.entranceShopView = Hidden<EntranceShopView>();
-        pick.previewView.entranceLostAndFoundView = Hidden<EntranceLostAndFoundView>();
-        pick.mapView = Scene.Add<MapView>();
-        pick.mapView.allSpawnLocations = new List<GameObject>();
-        for (int i = 0; i < 12; i++)
-        {
-            GameObject spot = new GameObject("spawn" + i);
-            spot.transform.parent = pick.mapView.transform;
-            pick.mapView.allSpawnLocations.Add(spot);
-        }
-        pick.mapView.prefabLocation = Hidden<MapLocationView>();
-        pick.mapView.prefabLocation.imageRings = new List<PackedSprite>();
-        pick.mapView.entranceLocation = Scene.Add<MapLocationView>();
-        pick.mapView.entranceLocation.imageRings = new List<PackedSprite>();
-        WithRenderers(pick.mapView);
+        pick.previewView.entranceFirstAidView = Scene.Hidden<EntranceFirstAidView>();
+        pick.previewView.entranceShopView = Scene.Hidden<EntranceShopView>();
+        pick.previewView.entranceLostAndFoundView = Scene.Hidden<EntranceLostAndFoundView>();
+        pick.mapView = Scene.Map();
 
         LocationPlayViewController play = Scene.Add<LocationPlayViewController>();
         play.diceView = Scene.Add<DiceView>();
@@ -314,12 +254,12 @@ public class TurnTests
         for (int i = 0; i < 3; i++)
         {
             InvestigatorSelectView other = Scene.Add<InvestigatorSelectView>();
-            other.progressSanity = Progress();
-            other.progressStamina = Progress();
+            other.progressSanity = Scene.ProgressCircle();
+            other.progressStamina = Scene.ProgressCircle();
             midnight.otherInvestigatorViews.Add(other);
             midnight.effectViews.Add(Scene.Add<ResultView>());
         }
-        WithRenderers(midnight);
+        Scene.WithRenderers(midnight);
         midnight.prefabNotificationView = header.prefabNotificationView;
 
         GameController game = Scene.Add<GameController>(GameController.kTag);
@@ -345,40 +285,6 @@ public class TurnTests
         {
             Assert.True(Time.time < end, "timed out");
             FrameLoop.Step();
-        }
-    }
-
-    // A view on an object that is not active (a prefab, or a panel the scene holds hidden), its fields
-    // filled before it wakes.
-    private static T Hidden<T>() where T : MonoBehaviour
-    {
-        GameObject go = new GameObject(typeof(T).Name);
-        go.SetActive(false);
-        T view = go.AddComponent<T>();
-        Scene.Fill(view);
-        return view;
-    }
-
-    // A progress circle whose sprite holds its frames (0% to 100%).
-    private static CircularProgressView Progress()
-    {
-        CircularProgressView progress = Scene.Add<CircularProgressView>();
-        progress.imageCircleIcon.animations = new UVAnimation[11];
-        for (int i = 0; i < 11; i++)
-        {
-            progress.imageCircleIcon.animations[i] = new UVAnimation();
-            progress.imageCircleIcon.animations[i].name = (i * 10).ToString();
-        }
-        return progress;
-    }
-
-    // The view's meshes as the scene holds them: each filter with its renderer.
-    private static void WithRenderers(Component view)
-    {
-        foreach (FieldInfo field in view.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-        {
-            MeshFilter mesh = field.GetValue(view) as MeshFilter;
-            if (mesh != null) { mesh.gameObject.AddComponent<MeshRenderer>(); }
         }
     }
 
