@@ -178,84 +178,67 @@ public class EZAnimation
     #endregion
 }
 
-public class AnimatePosition : EZAnimation
+// The kinds that move one vector of a GameObject's transform.
+public abstract class AnimateTransform<T> : EZAnimation where T : AnimateTransform<T>, new()
 {
-    protected override float[] Read() { return Values(((GameObject)subject).transform.localPosition); }
-    protected override void Write(float[] values) { ((GameObject)subject).transform.localPosition = ToVector3(values); }
+    protected Transform Target { get { return ((GameObject)subject).transform; } }
+    protected abstract Vector3 Vector { get; set; }
+    protected override float[] Read() { return Values(Vector); }
+    protected override void Write(float[] values) { Vector = ToVector3(values); }
 
-    public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
+    public static T Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
     {
-        return new AnimatePosition().Start<AnimatePosition>(sub, mode, Values(dest), null, interp, dur, delay, startDel, endDel);
+        return new T().Start<T>(sub, mode, Values(dest), null, interp, dur, delay, startDel, endDel);
     }
 
-    public static AnimatePosition Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
+    public static T Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
     {
-        return new AnimatePosition().Start<AnimatePosition>(sub, mode, Values(start), Values(dest), interp, dur, delay, startDel, endDel);
+        return new T().Start<T>(sub, mode, Values(start), Values(dest), interp, dur, delay, startDel, endDel);
     }
 }
 
-public class AnimateScale : EZAnimation
+public class AnimatePosition : AnimateTransform<AnimatePosition>
 {
-    protected override float[] Read() { return Values(((GameObject)subject).transform.localScale); }
-    protected override void Write(float[] values) { ((GameObject)subject).transform.localScale = ToVector3(values); }
+    protected override Vector3 Vector { get { return Target.localPosition; } set { Target.localPosition = value; } }
+}
 
-    public static AnimateScale Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
+public class AnimateScale : AnimateTransform<AnimateScale>
+{
+    protected override Vector3 Vector { get { return Target.localScale; } set { Target.localScale = value; } }
+}
+
+public class AnimateRotation : AnimateTransform<AnimateRotation>
+{
+    protected override Vector3 Vector { get { return Target.localEulerAngles; } set { Target.localEulerAngles = value; } }
+}
+
+// The kinds that fade the colour of a sprite or a text.
+public abstract class FadeColor<T, S> : EZAnimation where T : FadeColor<T, S>, new() where S : class
+{
+    protected S Target { get { return (S)subject; } }
+    protected abstract Color Tint { get; set; }
+    protected override float[] Read() { return Values(Tint); }
+    protected override void Write(float[] values) { Tint = ToColor(values); }
+
+    public static T Do(S sub, ANIM_MODE mode, Color dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
     {
-        return new AnimateScale().Start<AnimateScale>(sub, mode, Values(dest), null, interp, dur, delay, startDel, endDel);
+        return new T().Start<T>(sub, mode, Values(dest), null, interp, dur, delay, startDel, endDel);
     }
 
-    public static AnimateScale Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
+    public static T Do(S sub, ANIM_MODE mode, Color start, Color dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
     {
-        return new AnimateScale().Start<AnimateScale>(sub, mode, Values(start), Values(dest), interp, dur, delay, startDel, endDel);
+        return new T().Start<T>(sub, mode, Values(start), Values(dest), interp, dur, delay, startDel, endDel);
     }
 }
 
-public class AnimateRotation : EZAnimation
+public class FadeSprite : FadeColor<FadeSprite, SpriteRoot>
 {
-    protected override float[] Read() { return Values(((GameObject)subject).transform.localEulerAngles); }
-    protected override void Write(float[] values) { ((GameObject)subject).transform.localEulerAngles = ToVector3(values); }
-
-    public static AnimateRotation Do(GameObject sub, ANIM_MODE mode, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
-    {
-        return new AnimateRotation().Start<AnimateRotation>(sub, mode, Values(dest), null, interp, dur, delay, startDel, endDel);
-    }
-
-    public static AnimateRotation Do(GameObject sub, ANIM_MODE mode, Vector3 start, Vector3 dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
-    {
-        return new AnimateRotation().Start<AnimateRotation>(sub, mode, Values(start), Values(dest), interp, dur, delay, startDel, endDel);
-    }
+    protected override Color Tint { get { return Target.Color; } set { Target.SetColor(value); } }
 }
 
-public class FadeSprite : EZAnimation
+public class FadeText : FadeColor<FadeText, SpriteText>
 {
-    protected override float[] Read() { return Values(((SpriteRoot)subject).Color); }
-    protected override void Write(float[] values) { ((SpriteRoot)subject).SetColor(ToColor(values)); }
-
-    public static FadeSprite Do(SpriteRoot sub, ANIM_MODE mode, Color dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
-    {
-        return new FadeSprite().Start<FadeSprite>(sub, mode, Values(dest), null, interp, dur, delay, startDel, endDel);
-    }
-
-    public static FadeSprite Do(SpriteRoot sub, ANIM_MODE mode, Color start, Color dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
-    {
-        return new FadeSprite().Start<FadeSprite>(sub, mode, Values(start), Values(dest), interp, dur, delay, startDel, endDel);
-    }
-}
-
-public class FadeText : EZAnimation
-{
-    protected override float[] Read() { return Values(((SpriteText)subject).Color); }
-    protected override void Write(float[] values) { ((SpriteText)subject).SetColor(ToColor(values)); }
-
-    public static FadeText Do(SpriteText sub, ANIM_MODE mode, Color dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
-    {
-        return new FadeText().Start<FadeText>(sub, mode, Values(dest), null, interp, dur, delay, startDel, endDel);
-    }
-
-    public static FadeText Do(SpriteText sub, ANIM_MODE mode, Color start, Color dest, Interpolator interp, float dur, float delay = 0f, CompletionDelegate startDel = null, CompletionDelegate endDel = null)
-    {
-        return new FadeText().Start<FadeText>(sub, mode, Values(start), Values(dest), interp, dur, delay, startDel, endDel);
-    }
+    protected override Color Tint { get { return Target.Color; } set { Target.SetColor(value); } }
 }
 
 public class FadeTextAlpha : EZAnimation
