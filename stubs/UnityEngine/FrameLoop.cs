@@ -110,11 +110,11 @@ namespace UnityEngine
             else if (yielded is IEnumerator) { co.waitingFor = StartCoroutine(co.owner, (IEnumerator)yielded, null); }
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+        internal static void StopCoroutine(MonoBehaviour owner, string methodName)
         {
             foreach (Coroutine co in coroutines)
             {
-                if (co.owner == owner && (methodName == null || co.methodName == methodName)) { co.done = true; }
+                if (co.owner == owner && co.methodName == methodName) { co.done = true; }
             }
         }
 

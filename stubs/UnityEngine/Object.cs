@@ -107,7 +107,7 @@ namespace UnityEngine
             object[] args = m.GetParameters().Length == 0 ? new object[0] : new object[] { value };
             return FrameLoop.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
         }
-        public void StopCoroutine(string methodName) { FrameLoop.StopCoroutines(this, methodName); }
+        public void StopCoroutine(string methodName) { FrameLoop.StopCoroutine(this, methodName); }
         public void StopCoroutine(IEnumerator routine) { FrameLoop.StopCoroutine(routine); }
     }
 
