@@ -226,7 +226,10 @@ public class LocationTests
         Assert.False(dialogs.DialogShowing());
         Assert.Equal(sanity - 2, eye.CurrentSanity);
 
+        object failed = null;
+        GameNotificationProcessor.Instance.AddEventListener(GameNotification.GameNotificationType.LocationFailure, delegate(GameNotification note) { failed = note.Source; });
         model.CurrentLocationFail();
+        Assert.Same(location, failed);
         Assert.Contains(location, model.GetAvailableLocations());
         Assert.Null(model.ActiveLocation);
         Assert.Equal(GameModel.GameState.AdvanceClock, model.State);
@@ -305,6 +308,45 @@ public class LocationTests
         yuggoth.ResetToDefaults();
         Assert.Single(byakhee.RequiredItems);
         Assert.Equal(2, slot.RequiredItems.Count);
+    }
+
+    // Monster rule: monsters defeated at a location without monster slots (both added after its tasks) all go back
+    // to the cup when the location is left.
+    [Fact]
+    public void DefeatedMonstersAllLeaveWithTheLocation()
+    {
+        Scene.Clear();
+        Location location = NewGameWith(Location.LocationID.ATerribleDiscovery);   // no monster slots
+        GameModel model = GameModel.Instance;
+        model.PickLocationAsActive(location.ID);
+        Monster cultist = model.GetSpecificMonsterFromPool(Monster.MonsterID.CULTIST);   // a peril
+        Monster maniac = model.GetSpecificMonsterFromPool(Monster.MonsterID.MANIAC);     // a peril
+        Assert.True(location.AssignMonsterToLocation(cultist));
+        Assert.True(location.AssignMonsterToLocation(maniac));
+
+        Roll(Die.DieResult.PERIL, Die.DieResult.PERIL);
+        Assert.NotNull(model.CompleteTask(cultist, model.GetAllDice()));
+        Assert.NotNull(model.CompleteTask(maniac, model.GetAllDice()));
+        model.CurrentLocationFail();
+        Assert.DoesNotContain(cultist, location.Tasks);
+        Assert.DoesNotContain(maniac, location.Tasks);
+        Assert.Equal(0, model.GetNumberOfMonstersInPlay());
+    }
+
+    // Task-order rule: at a strict-order location only the first open task takes a roll, until a mythos lets every
+    // location's tasks be done in any order.
+    [Fact]
+    public void AnyOrderEffectOpensEveryTaskOfAStrictLocation()
+    {
+        Scene.Clear();
+        Location hallway = NewGameWith(Location.LocationID.HallwayOnFire);    // a peril, a peril, in order
+        GameModel model = GameModel.Instance;
+        model.PickLocationAsActive(hallway.ID);
+        Roll(Die.DieResult.PERIL, Die.DieResult.PERIL);
+        Assert.Equal(new List<Task> { hallway.Tasks[0] }, model.GetTasksAbleToCompleteWithRoll());
+
+        GameNotificationProcessor.Instance.PostNotification(new GameNotification(GameNotification.GameNotificationType.GlobalLocationTasksAnyOrder), null);
+        Assert.Equal(new List<Task> { hallway.Tasks[0], hallway.Tasks[1] }, model.GetTasksAbleToCompleteWithRoll());
     }
 
     // Terror rule: a rolled terror die fires the location's terror effect, but not at a location without one,

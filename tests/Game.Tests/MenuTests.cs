@@ -66,7 +66,12 @@ public class MenuTests
         model.DebugAddDoomTrack();
         model.DebugAddElderSign();
         model.DebugAdvanceDoomClock();
-        Assert.NotNull(model.PlaceNewMonster());
+        Location haunted = model.PlaceNewMonster();
+        Assert.NotNull(haunted);
+        // a second monster there, after the first, which was just defeated (a defeated monster is not kept)
+        Task defeated = haunted.Tasks.Find(delegate(Task t) { return t is Monster; });
+        Assert.True(haunted.AssignMonsterToLocation(model.MonsterGetNewRandom()));
+        defeated.IsPendingComplete = true;
         int score = ScoreKeeper.Instance.CalculateInGameScore();
         string before = Describe(model);
 
@@ -308,7 +313,7 @@ public class MenuTests
             foreach (Task task in location.Tasks)
             {
                 Monster monster = task as Monster;
-                if (monster != null) { text += " " + monster.ID; }
+                if (monster != null && !monster.IsPendingComplete) { text += " " + monster.ID; }
             }
             locations.Add(text);
         }

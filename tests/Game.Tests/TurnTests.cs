@@ -74,6 +74,8 @@ public class TurnTests
     {
         Scene.Clear();
         GameModel model = Scene.NewGame(Investigator.InvestigatorID.NUN);
+        Assert.Same(model.mythosDeck.EmptyMythosCard, model.ActiveMythos);
+        Assert.Equal(string.Empty, model.ActiveMythos.ImmediateTitle);
         MythosCard top = model.mythosDeck.PeekNextCard();
         model.NextMythosCard();
         model.NextMythosCard();
@@ -86,6 +88,24 @@ public class TurnTests
         model.NextMythosCard();
         Assert.Same(top, model.ActiveMythos);
         Assert.NotSame(model.mythosDeck.ThreeDoomMythos, model.ActiveMythos);
+    }
+
+    // J2 rules: a new game against Yig keeps Yig's extra-terror effect; an Ancient One pulled from the pool
+    // leaves it.
+    [Fact]
+    public void YigKeepsItsEffectAndAPulledAncientOneLeavesThePool()
+    {
+        Scene.Clear();
+        GameNotificationProcessor.Instance.RemoveAllEventListeners();
+        GameModel model = GameModel.Instance;
+        model.StartNewGame(AncientOne.AncientOneID.Yig, new List<Investigator.InvestigatorID> { Investigator.InvestigatorID.NUN });
+        Assert.Equal(AncientOne.AncientOneID.Yig, model.ActiveAncientOne.ID);
+        Assert.NotNull(model.GetActiveGlobalEffect(GlobalEffect.GlobalEffectType.AllMonsterHaveExtraTerror));
+
+        AncientOnePool pool = new AncientOnePool();
+        AncientOne yig = pool.PullAncientOne(AncientOne.AncientOneID.Yig);
+        Assert.DoesNotContain(yig, pool.GetAllAncientOnes());
+        Assert.Null(pool.PullAncientOne(AncientOne.AncientOneID.Yig));
     }
 
     // J14: an investigator losing the last stamina (a wound beyond it stops at 0) is shown lost and the
@@ -158,6 +178,7 @@ public class TurnTests
         azathoth.Load();
         Post(GameNotification.GameNotificationType.Doom, 1);
         Assert.Equal(GameModel.GameOverReason.AzathothDefeat, model.EndReason);
+        Assert.Equal(GameModel.GameState.AncientOneBattle_PreRoll, model.State);
 
         RunUntil(delegate { return DialogViewController.Instance.dialogAncientOneAwake.gameObject.active; });
         RunUntil(delegate { return Application.loadedLevelName == "Results"; });

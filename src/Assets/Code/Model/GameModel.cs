@@ -222,6 +222,7 @@ public class GameModel {
 
     //  Fail the current Location
     public void CurrentLocationFail() {
+        Location failedLocation = activeLocation;
         focusingInvestigators.Clear();
         dicePool.ResetDicePool();
         if ( activeLocation != null ) {
@@ -231,7 +232,7 @@ public class GameModel {
 
         ChangeState(GameState.AdvanceClock);
 
-        GameNotificationProcessor.Instance.PostNotification( new GameNotification( GameNotification.GameNotificationType.LocationFailure ), activeLocation );
+        GameNotificationProcessor.Instance.PostNotification( new GameNotification( GameNotification.GameNotificationType.LocationFailure ), failedLocation );
     }
 
     // Succeed at the Current Location
@@ -1135,6 +1136,7 @@ public class GameModel {
         investigators.Add( investigatorPool.PullInvestigator(Investigator.InvestigatorID.NUN));
 
         // Effects
+        activeGlobalEffects.Clear();
         ancientOne.BecameInPlay();
         if ( ancientOne.ID == AncientOne.AncientOneID.Yig ) {
             activeGlobalEffects.Add( new GlobalEffect( GlobalEffect.GlobalEffectType.AllMonsterHaveExtraTerror, ancientOne ) ); // global effect to add terror to monster rolls
@@ -1171,7 +1173,6 @@ public class GameModel {
         activeInvestigator.InvestigatorBecameActive();
 
         // some investigators and Ancient Ones have special requirements on start
-        activeGlobalEffects.Clear();
         ResolveAncientOneEffects();
 
         dicePool.ResetDicePool();
@@ -1219,6 +1220,7 @@ public class GameModel {
         }
 
         // Effects
+        activeGlobalEffects.Clear();
         ancientOne.BecameInPlay();
         if ( ancientOne.ID == AncientOne.AncientOneID.Yig ) {
             activeGlobalEffects.Add( new GlobalEffect( GlobalEffect.GlobalEffectType.AllMonsterHaveExtraTerror, ancientOne ) ); // global effect to add terror to monster rolls
@@ -1252,7 +1254,6 @@ public class GameModel {
         activeInvestigator.InvestigatorBecameActive();
 
         // some investigators and Ancient Ones have special requirements on start
-        activeGlobalEffects.Clear();
         ResolveAncientOneEffects();
 
         dicePool.ResetDicePool();
@@ -1654,7 +1655,7 @@ public class GameModel {
         }
         activeLocation = Location.NewEmptyLocation();
 
-        ChangeState(GameState.GameOver);
+        ChangeState(GameState.AncientOneBattle_PreRoll);
 
         GameNotificationProcessor.Instance.PostNotification( new GameNotification( GameNotification.GameNotificationType.AncientOneAwake ), this );
     }

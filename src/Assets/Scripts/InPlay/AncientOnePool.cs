@@ -35,6 +35,7 @@ public class AncientOnePool
         {
             if (ao.ID == toReturn)
             {
+                allAncientOnes.Remove(ao);
                 return ao;
             }
         }       

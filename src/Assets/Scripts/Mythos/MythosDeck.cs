@@ -203,6 +203,6 @@ public class MythosDeck
         effect = new MythosEffect(MythosEffect.EffectTiming.AtMidnight, resolveNotes);
         
         temp = new MythosCard(title, text, notes, effectTitle, effectText, effect);
-        emptyMythos = temp;
+        cards.Add(temp);
     }
 }

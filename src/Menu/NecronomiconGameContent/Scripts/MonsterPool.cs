@@ -43,6 +43,7 @@ public class MonsterPool {
 	public Monster GetSpecificMonster(Monster.MonsterID toLoad) {
 		foreach (Monster check in availableMonsters) {
 			if (check.ID == toLoad) {
+				availableMonsters.Remove(check);
 				return check;
 			}
 		}
@@ -51,6 +52,7 @@ public class MonsterPool {
 		CreateMonsterPool ();
 		foreach (Monster check in availableMonsters) {
 			if (check.ID == toLoad) {
+				availableMonsters.Remove(check);
 				return check;
 			}
 		}

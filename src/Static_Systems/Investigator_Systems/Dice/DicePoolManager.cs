@@ -40,13 +40,13 @@ public class DicePoolManager {
     GameNotificationProcessor notifier = GameNotificationProcessor.Instance;
     // Removing, since we may have instantiated a new DicePoolManager after a Load ...
     if (DicePoolManager.myInstance != null) {
-      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieRed, new GameNotificationProcessor.GameNotificationListener(RedDieListener));
-      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieYellow, new GameNotificationProcessor.GameNotificationListener(YellowDieListener));
-      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieGreen, new GameNotificationProcessor.GameNotificationListener(GreenDieListener));
-      notifier.RemoveEventListener(GameNotification.GameNotificationType.GlobalRemoveWithSource, new GameNotificationProcessor.GameNotificationListener(DieLockRequestRemove));
-      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieReturnWithSource, new GameNotificationProcessor.GameNotificationListener(DieReturnToPoolFromSource));
-      notifier.RemoveEventListener(GameNotification.GameNotificationType.InvestigatorAbility_Nun_ReleaseLocks, new GameNotificationProcessor.GameNotificationListener(RelinquishLocksListener));
-      notifier.RemoveEventListener(GameNotification.GameNotificationType.InvestigatorAbility_Nun_ReestablishLocks, new GameNotificationProcessor.GameNotificationListener(ReestablishLocksListener));
+      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieRed, new GameNotificationProcessor.GameNotificationListener(DicePoolManager.myInstance.RedDieListener));
+      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieYellow, new GameNotificationProcessor.GameNotificationListener(DicePoolManager.myInstance.YellowDieListener));
+      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieGreen, new GameNotificationProcessor.GameNotificationListener(DicePoolManager.myInstance.GreenDieListener));
+      notifier.RemoveEventListener(GameNotification.GameNotificationType.GlobalRemoveWithSource, new GameNotificationProcessor.GameNotificationListener(DicePoolManager.myInstance.DieLockRequestRemove));
+      notifier.RemoveEventListener(GameNotification.GameNotificationType.DieReturnWithSource, new GameNotificationProcessor.GameNotificationListener(DicePoolManager.myInstance.DieReturnToPoolFromSource));
+      notifier.RemoveEventListener(GameNotification.GameNotificationType.InvestigatorAbility_Nun_ReleaseLocks, new GameNotificationProcessor.GameNotificationListener(DicePoolManager.myInstance.RelinquishLocksListener));
+      notifier.RemoveEventListener(GameNotification.GameNotificationType.InvestigatorAbility_Nun_ReestablishLocks, new GameNotificationProcessor.GameNotificationListener(DicePoolManager.myInstance.ReestablishLocksListener));
     }
     // Added for real ...
     notifier.AddEventListener(GameNotification.GameNotificationType.DieRed, new GameNotificationProcessor.GameNotificationListener(RedDieListener));
@@ -68,6 +68,8 @@ public class DicePoolManager {
     // Instantiating the Yellow/Red Dice
     allDice.Add(new Die(Die.DieType.Yellow));
     allDice.Add(new Die(Die.DieType.Red));
+
+    DicePoolManager.myInstance = this;
   }
 	
   protected void GreenDieListener(GameNotification theEvent) {

@@ -769,6 +769,7 @@ public class Investigator
             else
             {
                 --toDiscard.NumberUses;
+                toDiscard = new InventoryItem(toDiscard.ID, toDiscard.Type, toDiscard.Timing, toDiscard.Name, toDiscard.GameText, new List<GameNotification>(toDiscard.Effects));
             }
 
             switch ( toDiscard.Type )
@@ -823,6 +824,7 @@ public class Investigator
             else
             {
                 --used.NumberUses;
+                used = new InventoryItem(used.ID, used.Type, used.Timing, used.Name, used.GameText, new List<GameNotification>(used.Effects));
             }
 
             switch ( used.Type )
@@ -1152,7 +1154,7 @@ public class Investigator
 
             if ( removeMe != null )
             {
-                this.inventory.Remove(removeMe);
+                this.InventoryDiscarded(removeMe);
             }
         }
         else
@@ -1243,7 +1245,7 @@ public class Investigator
 
             if ( removeMe != null )
             {
-                this.inventory.Remove(removeMe);
+                this.InventoryDiscarded(removeMe);
             }
         }
         else

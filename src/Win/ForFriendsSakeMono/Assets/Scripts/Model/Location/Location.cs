@@ -311,7 +311,7 @@ public class Location
     /// <returns>bool - true if another monster can be assigned, false otherwise</returns>
     public bool CanStoreMonster()
     {
-        if (GetNumberMonsterTasks() < kMaxNumMonsters)
+        if (GetNumberMonsterTasks() < kMaxNumMonsters && id != LocationID.Entrance)
             return true;
 
         return false;
@@ -460,7 +460,7 @@ public class Location
             }
 
             // If strict mode is on, only the first open task is considered
-            if (strictTaskOrder)
+            if (StrictOrder)
                 break;
         }
 
@@ -679,7 +679,7 @@ public class Location
         {
             Task t = tasks[i];
 
-            if (t is Monster)
+            if (t is Monster && !t.IsPendingComplete)
             {
                 // Save the Monster ID, and the task index
                 string monsterKey = prefixString + kPrefixKeyMonsterID + monstersSaved.ToString();
@@ -777,6 +777,10 @@ public class Location
                     coveredTask.IsCoveredByMonster = false;
 
                     tasks.Insert(i, coveredTask);
+                }
+                else
+                {
+                    i--;
                 }
 
                 tasks.Remove(m);
