@@ -44,6 +44,11 @@ public class AncientOneHeaderView : MonoBehaviour
         {
             AudioManager.Instance.PlaySFx(AudioManager.Instance.headerElderSignEarned);
         }
+
+        if(model == null)
+        {
+            model = GameModel.Instance.ActiveAncientOne;
+        }
         
         textElderSign.Text = model.ElderSignCount.ToString();
         progressElder.SetPercent((float)model.ElderSignCount / (float)model.ElderSignMaxCount);

@@ -502,7 +502,7 @@ public class TaskView : MonoBehaviour
         {
             return;
         }
-        if (0 < number && number < imageOrder.animations.Length)
+        if (0 < number && number <= imageOrder.animations.Length)
         {
             imageOrder.Hide(false);
             imageOrder.PlayAnim(number - 1);

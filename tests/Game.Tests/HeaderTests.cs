@@ -4,7 +4,7 @@ using Xunit;
 public class HeaderTests
 {
     // Header: a notification flies in, then is posted (the trophy reaches the investigator) and calls back once,
-    // later; doom flies to the Ancient One.
+    // later; an elder sign (the first news of the Ancient One) and doom fly to the Ancient One.
     [Fact]
     public void NotificationFliesIntoTheHeaderThenIsPosted()
     {
@@ -22,6 +22,13 @@ public class HeaderTests
         Scene.Frames(1f);
         Assert.Equal(1, calls);
         Assert.Equal(2, investigator.Trophies);
+
+        // the game controller hands the Ancient One's changes on to the header (the dialogs' setup left out)
+        Scene.Add<DialogViewController>(DialogViewController.kTag).enabled = false;
+        GameNotificationProcessor.Instance.AddEventListener(GameNotification.GameNotificationType.AncientOneElderSignChanged, header.HandleEvent);
+        header.AnimateAndPostNotification(new GameNotification(GameNotification.GameNotificationType.ElderSign, 1), new Vector2(10, 10), null);
+        Scene.Frames(1.1f);
+        Assert.Equal("1", header.ancientOneMiniView.textElderSign.Text);
 
         header.AnimateAndPostNotification(new GameNotification(GameNotification.GameNotificationType.Doom, 1), new Vector2(10, 10), null);
         Scene.Frames(HeaderViewController.kHeaderNotificationPosDur + 0.05f);

@@ -48,6 +48,39 @@ public class LocationTests
         Assert.False(pick.smallView.buttonPlay.controlIsEnabled);
     }
 
+    // J7: the map shows a location's terror and monster together on its icon; a tap on the entrance before the
+    // board is loaded selects nothing; the selector settles on the entrance; won locations, replaced on the board
+    // time after time, give their spots back.
+    [Fact]
+    public void TheMapShowsTheBoardThroughWonLocations()
+    {
+        Scene.Clear();
+        Location hallway = NewGameWith(Location.LocationID.HallwayOnFire);   // a terror effect
+        GameModel model = GameModel.Instance;
+        Assert.True(hallway.AssignMonsterToLocation(model.GetSpecificMonsterFromPool(Monster.MonsterID.CULTIST)));
+        LocationPickViewController pick = PickScene();
+        MapView map = pick.mapView;
+        map.NewLocationSelected(map.entranceLocation);
+
+        pick.SetActive(true);
+        pick.LoadModel();
+        Scene.Frames(1f);
+        Assert.False(map.IsAnimating);
+        Assert.Equal("Normal_TerrorMonster", MapViewOf(map, hallway).imageIcon.animationPlayed);
+
+        for (int won = 0; won < 7; won++)      // twelve spots, six locations on the board
+        {
+            Location location = model.GetAvailableLocations().Find(l => l.ID != Location.LocationID.Entrance);
+            model.PickLocationAsActive(location.ID);
+            model.CurrentLocationSucceed();
+            pick.LoadModel();
+        }
+        foreach (Location location in model.GetAvailableLocations())
+        {
+            if (location.ID != Location.LocationID.Entrance) { Assert.NotNull(MapViewOf(map, location).MapLocation); }
+        }
+    }
+
     // J8: a task tapped before the first roll only brings up the roll-first warning; after the roll, dice dragged onto
     // the task count toward it (a die it cannot use is refused) and the last one needed completes it through the
     // model: those dice are used, the rest roll on, and the task's own cost (a sanity) is paid once.
@@ -127,6 +160,58 @@ public class LocationTests
         Assert.True(DragOnto(play, dice[2], play.playView.taskViews[0]));
         Assert.True(hallway.Tasks[0].IsPendingComplete);
         Assert.Equal(Die.DieState.Used, dice[2].State);
+    }
+
+    // J8: dice put on the assist spots of two investigators at the location (left there by their turns) before a
+    // roll can each be dragged back to the dice.
+    [Fact]
+    public void DiceOnTwoAssistSpotsCanBeTakenBack()
+    {
+        Scene.Clear();
+        Location location = NewGameWith(Location.LocationID.ATerribleDiscovery,
+            Investigator.InvestigatorID.PRIVATE_EYE, Investigator.InvestigatorID.NUN, Investigator.InvestigatorID.PROFESSOR);
+        GameModel model = GameModel.Instance;
+        foreach (Investigator investigator in model.GetAllInvestigators()) { investigator.MoveInvestigatorToLocation(location); }
+        LocationPlayViewController play = PlayScene(location);
+        play.assistParentView.prefabAssistView = AssistPrefab();
+        play.RollDice();
+        Scene.Frames(1f);
+        List<Die> dice = model.GetRollingDice();
+        ViewOf(play, dice[0]).dieInteractArea.Drop(play.diceView.diceActionView.dropView.gameObject);
+        Scene.Frames(3f);
+
+        AssistView[] assists = play.assistParentView.GetComponentsInChildren<AssistView>();
+        Assert.Equal(3, assists.Length);
+        ViewOf(play, dice[1]).dieInteractArea.Drop(assists[0].dropTargetView.gameObject);
+        ViewOf(play, dice[2]).dieInteractArea.Drop(assists[1].dropTargetView.gameObject);
+        DieView back = ViewOf(play, dice[1]);
+        back.dieInteractArea.Drop(play.diceView.gameObject);
+        Assert.True(back.dieInteractArea.DropHandled);
+    }
+
+    // J8, J10: a die put toward a monster that Bind Monster then defeats goes back to the roll, and counts toward
+    // another task.
+    [Fact]
+    public void ADieOnAMonsterBoundBySpellCountsTowardAnotherTask()
+    {
+        Scene.Clear();
+        Location location = NewGameWith(Location.LocationID.ATerribleDiscovery);   // first task: 3 investigation and a terror
+        GameModel model = GameModel.Instance;
+        Monster ghoul = model.GetSpecificMonsterFromPool(Monster.MonsterID.GHOUL);    // 2 investigation
+        Assert.True(location.AssignMonsterToLocation(ghoul));
+        InventoryItem bind = model.spellDeck.DrawCard(InventoryItem.InventoryID.Spell_BindMonster);
+        model.ActiveInvestigator.InventoryAdded(bind);
+        LocationPlayViewController play = PlayScene(location);
+        play.RollDice();
+        Scene.Frames(1f);
+        List<Die> dice = model.GetRollingDice();
+        SetFaces(dice, Die.DieResult.INVESTIGATION1, Die.DieResult.LORE);
+
+        Assert.True(DragOnto(play, dice[0], TaskViewOf(play, ghoul)));
+        play.CompleteTaskWithInventory(ghoul, bind);
+        Scene.Frames(3f);
+        Assert.True(ghoul.IsPendingComplete);
+        Assert.True(DragOnto(play, dice[0], TaskViewOf(play, location.Tasks[0])));
     }
 
     // J8: tapping a die that rolled wild opens the wild-die dialog (a plain die opens nothing); the face picked there
@@ -418,6 +503,24 @@ public class LocationTests
         return assist.gameObject;
     }
 
+    private static TaskView TaskViewOf(LocationPlayViewController play, Task task)
+    {
+        foreach (TaskView view in play.playView.taskViews)
+        {
+            if (view.ModelObject == task) { return view; }
+        }
+        throw new InvalidOperationException("no view shows the task");
+    }
+
+    private static MapLocationView MapViewOf(MapView map, Location location)
+    {
+        foreach (MapLocationView view in map.GetComponentsInChildren<MapLocationView>())
+        {
+            if (view.ModelObject == location) { return view; }
+        }
+        return null;
+    }
+
     private static DieView ViewOf(LocationPlayViewController play, Die die)
     {
         foreach (DieView view in play.diceView.diceViews)
@@ -557,14 +660,14 @@ public class LocationTests
         return views;
     }
 
-    // A new game for the Private Eye whose board holds the given location: the deck is shuffled from seed 1 on
-    // until it is drawn.
-    private static Location NewGameWith(Location.LocationID id)
+    // A new game for the Private Eye (or the team given) whose board holds the given location: the deck is
+    // shuffled from seed 1 on until it is drawn.
+    private static Location NewGameWith(Location.LocationID id, params Investigator.InvestigatorID[] team)
     {
         for (int seed = 1; seed < 1000; seed++)
         {
             UnityEngine.Random.seed = seed;
-            Scene.NewGame(Investigator.InvestigatorID.PRIVATE_EYE);
+            Scene.NewGame(team.Length > 0 ? team : new Investigator.InvestigatorID[] { Investigator.InvestigatorID.PRIVATE_EYE });
             foreach (Location loc in GameModel.Instance.GetAvailableLocations())
             {
                 if (loc.ID == id) { return loc; }

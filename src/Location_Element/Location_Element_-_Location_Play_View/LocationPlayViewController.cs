@@ -139,6 +139,7 @@ public partial class LocationPlayViewController : MonoBehaviour, IActivatableVie
         if (activeTask != null && activeTask.ModelObject == toResolve)
         {
             diceView.AnimateAllDiceCancel(pendingTaskCompletionDice);
+            pendingTaskCompletionDice.Clear();
         }
 
         // Complete the task with the model
@@ -194,7 +195,8 @@ public partial class LocationPlayViewController : MonoBehaviour, IActivatableVie
         // Play sound
         AudioManager.Instance.PlaySFx(AudioManager.Instance.locationPlayGlyphAssisted);
 
-        // Listen for drag away and undo
+        // Listen for drag away and undo (once, however many dice are on assists)
+        diceView.DieDropped -= DieDroppedOnDiceView;
         diceView.DieDropped += DieDroppedOnDiceView;
 
         return true;

@@ -51,6 +51,7 @@ public class NameplateView : MonoBehaviour
 	#region External Entry Points
 
 	public void LoadLocation(Location toLoad) {
+		bool wasIgnoring = ignoreMessages;
 		ignoreMessages = true;
 		if (toLoad.IsOtherWorld) {
 			buttonPortal.gameObject.SetActiveRecursively(true);
@@ -65,7 +66,7 @@ public class NameplateView : MonoBehaviour
 		
 		SetButtonDepressed(isDepressed);
 		
-		ignoreMessages = false;
+		ignoreMessages = wasIgnoring;
 	}
 	
 	public void StateToggledPortal() {
@@ -113,6 +114,7 @@ public class NameplateView : MonoBehaviour
 	}
 	
 	public void SetButtonDepressed(bool isDown) {
+		bool wasIgnoring = ignoreMessages;
 		ignoreMessages = true;
 		if (isDown) {
 			currentButton.SetToggleState(1);
@@ -120,7 +122,7 @@ public class NameplateView : MonoBehaviour
 			currentButton.SetToggleState(0);
 		}
 		isDepressed    = isDown;
-		ignoreMessages = false;
+		ignoreMessages = wasIgnoring;
 	}
 	
 	#endregion

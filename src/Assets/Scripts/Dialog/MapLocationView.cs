@@ -142,7 +142,7 @@ public class MapLocationView : MonoBehaviour {
 
         int numMonsterTasks = model.GetNumberMonsterTasks();
         if (numMonsterTasks > 0) {
-            animName += "_Monster";
+            animName += (animName == kPortalImage || animName == kStandardImage) ? "_Monster" : "Monster";
         } 
 
         imageIcon.PlayAnim(animName);

@@ -368,6 +368,7 @@ public class DiceView : MonoBehaviour
         {
             diceActionView.SetDiceRollActive();
         }
+        diceActionView.buttonRoll.controlIsEnabled = isEnabled;
     }
     
     public void LoadTextures()

@@ -154,6 +154,8 @@ public class MapView : MonoBehaviour
 			if (!loadConfigLocs.Contains(configLoc))
 			{
 				configLoc.Selected -= NewLocationSelected;
+				usedMapLocations.Remove(configLoc.MapLocation);
+				availableMapLocations.Add(configLoc.MapLocation);
 				Destroy(configLoc.gameObject);
 			}
 		}
@@ -168,7 +170,7 @@ public class MapView : MonoBehaviour
 		Location locationToSelect = tappedView.ModelObject;
 		if(locationToSelect == null)
 		{
-			if(tappedView.ModelObject.ID == Location.LocationID.Entrance)
+			if(tappedView == entranceLocation)
 			{
 				locationToSelect = entranceLocation.ModelObject;
 			}
@@ -251,11 +253,10 @@ public class MapView : MonoBehaviour
 
 	public void GrowIcon()
 	{
-		isAnimating = true;
-		
 		// Only show the icon if it has a texture
 		if(meshSelectedIcon.renderer.sharedMaterial.mainTexture != null)
 		{
+			isAnimating = true;
 			meshSelectedIcon.gameObject.SetActiveRecursively(true);
 			locationIconScaleAnim = AnimateScale.Do(meshSelectedIcon.gameObject, EZAnimation.ANIM_MODE.By, new Vector3(0, 0, 1), fullScaleIcon, EZAnimation.linear, 0.25f, 0, null, AnimationDelegateSelectorDoneScaling);
 		}

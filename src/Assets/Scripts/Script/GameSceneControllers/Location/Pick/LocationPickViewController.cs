@@ -354,7 +354,7 @@ public class LocationPickViewController : MonoBehaviour, IActivatableViewControl
             
             yield return new WaitForSeconds(1);
             
-            if(DialogViewController.Instance.DialogShowing())
+            while(DialogViewController.Instance.DialogShowing())
             {
                 yield return null;
             }
