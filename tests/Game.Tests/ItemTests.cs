@@ -116,7 +116,7 @@ public class ItemTests
     }
 
     // J10: the Heal spell restores the stamina of the investigator picked in its dialog, where an unhurt one
-    // cannot be picked.
+    // cannot be picked; the pick previews the gain in a label that rises one unit from the stamina.
     [Fact]
     public void HealSpellRestoresTheChosenInvestigator()
     {
@@ -134,7 +134,17 @@ public class ItemTests
         dialog.selections[0].buttonSelection.Press();
         Assert.False(dialog.selections[0].GetSelected());
         dialog.selections[1].buttonSelection.Press();
+        SpriteText stamina = dialog.selections[1].textStamina;
+        stamina.transform.localPosition = new Vector3(2f, 3f, 0f);
         dialog.OptionSelected();
+        Scene.Frames(0.4f);
+        SpriteText gain = null;
+        foreach (SpriteText label in dialog.selections[1].GetComponentsInChildren<SpriteText>())
+        {
+            if (label != stamina && label.Text == "+2") { gain = label; }
+        }
+        Assert.Equal(2f, gain.transform.localPosition.x, 3);
+        Assert.InRange(gain.transform.localPosition.y, 3f, 4f);
         dialog.ConfirmDialog();
         Scene.Frames(1f);
 

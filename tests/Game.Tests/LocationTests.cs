@@ -99,7 +99,16 @@ public class LocationTests
         play.playView.Task1Tapped();
         Scene.Frames(1f);
         Assert.True(dialogs.dialogFirstRollWarning.gameObject.activeSelf);
+        // a dialog queued behind it while the queue is paused waits, then shows once the queue runs again
+        dialogs.ShowDialog(dialogs.dialogAssistWarning);
+        dialogs.Paused = true;
         dialogs.dialogFirstRollWarning.ConfirmDialog();
+        Scene.Frames(1f);
+        Assert.False(dialogs.dialogAssistWarning.gameObject.activeSelf);
+        dialogs.Paused = false;
+        Scene.Frames(1f);
+        Assert.True(dialogs.dialogAssistWarning.gameObject.activeSelf);
+        dialogs.dialogAssistWarning.ConfirmDialog();
         Scene.Frames(1f);
         Assert.False(dialogs.DialogShowing());
 

@@ -15,6 +15,11 @@ public class MenuTests
         ScoreKeeper.Instance.ProcessNotification(new GameNotification(GameNotification.GameNotificationType.ElderSign, 1));
         menu.ShowInvestigatorPanel();
         Scene.Frames(0.1f);
+        // a result view shows the first rewards for as many images as it has
+        List<InventoryItem.InventoryType> items = new List<InventoryItem.InventoryType> { InventoryItem.InventoryType.Clue,
+            InventoryItem.InventoryType.Spell, InventoryItem.InventoryType.CommonItem, InventoryItem.InventoryType.UniqueItem };
+        pick.startingItems.LoadModel(items);
+        Assert.DoesNotContain(pick.startingItems.imageRewards, delegate(PackedSprite image) { return image.IsHidden(); });
 
         pick.buttonStart.Press();
         Scene.Frames(0.6f);

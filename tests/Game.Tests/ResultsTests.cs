@@ -131,8 +131,9 @@ public class ResultsTests
         Assert.True(help.helpController.listTableOfContents.Count > 0);
     }
 
-    // J19: the header opens the team dialog with the active investigator's state, another investigator
-    // when tapped (a lost one can't be), then the Ancient One's dialog with its name, doom track and elder signs.
+    // J19: the header opens the team dialog with the active investigator's state (a spot with no investigator in
+    // this game holds none), another investigator when tapped (a lost one can't be), then the Ancient One's dialog
+    // with its name, doom track and elder signs.
     [Fact]
     public void TeamAndAncientOneDialogsShowTheirState()
     {
@@ -155,9 +156,11 @@ public class ResultsTests
         GameObject itemPrefab = Scene.Hidden<InventoryItemView>().gameObject;
         itemPrefab.AddComponent<UIListItemContainer>();
         teamDialog.listInventoryView.prefabActionView = itemPrefab;
+        teamDialog.bigInvestigatorSelect[3].LoadModel(team[0]);     // shown there in an earlier game
 
         header.investigatorMiniView.buttonInvestigator.Press();
         Scene.Frames(1f);
+        Assert.Null(teamDialog.bigInvestigatorSelect[3].Model);
         Assert.True(teamDialog.gameObject.activeSelf);
         Assert.Equal(team[0].Name, teamDialog.textInvestigatorName.Text);
         Assert.Equal((team[0].MaxSanity - 1) + "/" + team[0].MaxSanity, teamDialog.textSanity.Text);

@@ -36,6 +36,7 @@ public class InvestigatorSelectBigView : MonoBehaviour
             imageStatus.PlayAnim("Normal");
             SetMeshVertexColor(GameController.kDisableColor);
             buttonSelect.controlIsEnabled = false;
+            modelObject = toLoad;
             return;
         }
         SetMeshVertexColor(GameController.kEnabledColor);

@@ -219,7 +219,7 @@ public class MidnightViewController : MonoBehaviour
 			curView.SetVisible(false);
 	        
 			GameNotification toPostNotification = curView.ModelNotification;
-			toPostNotification.Source = curMythos;
+			toPostNotification.Source = (curLocationIndex > 0) ? (object)currentProcessingLocation : curMythos;
 			Vector3 screenPos = Camera.mainCamera.WorldToScreenPoint(curView.gameObject.transform.position);
 			hVC.AnimateAndPostNotification(toPostNotification,new Vector2(screenPos.x,screenPos.y),AnimationDelegateHeaderAnimationDone);
 	        numPendingAnimations++;

@@ -77,6 +77,9 @@ public class LocationResultView : MonoBehaviour {
         }
 
         foreach (string anim in animations) {
+            if (currPlaced >= imageRewards.Length) {
+                break;
+            }
             imageRewards[firstImage].Hide(false);
             imageRewards[firstImage].PlayAnim(anim);
             Vector3 placementPosition = newPosition;

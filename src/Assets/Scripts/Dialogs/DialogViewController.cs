@@ -134,6 +134,8 @@ public class DialogViewController : MonoBehaviour
 		dialogQueue.Dequeue();
 		if (dialogQueue.Count > 0 && !queuePaused) {
 			ShowNextDialog();
+		} else {
+			isShowingDialog = false;
 		}
 		
 		if (dialogQueue.Count == 0) {

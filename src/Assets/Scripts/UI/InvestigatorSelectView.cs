@@ -255,7 +255,7 @@ public class InvestigatorSelectView : MonoBehaviour
             newObj.Text = "-" + Mathf.Abs(qty).ToString();
         }
 
-        Vector3 endPos = startObj.transform.localPosition;
+        Vector3 endPos = Vector3.zero;
         endPos.y += 1.0f;
         FadeText.Do(newObj, EZAnimation.ANIM_MODE.To, new Color(1f, 1f, 1f, 0f), EZAnimation.linear, 0.5f, 0f, null, AnimationDelegateAppliedEffectDone);
         AnimatePosition.Do(obj, EZAnimation.ANIM_MODE.By, startObj.transform.localPosition, endPos, EZAnimation.linear, 0.5f, 0.0f, null, null);

@@ -40,7 +40,7 @@ public class DialogSelectInventoryType : DialogBase
                 gn.ID == GameNotification.GameNotificationType.SpellCurrent) {
                 
                 if (gn.Data > 0) {
-                    numUnique += gn.Data;
+                    numSpell += gn.Data;
                     consumeThis = true;
                 }
             }

@@ -103,7 +103,7 @@ public class DialogSelectSanityOrStamina : DialogBase
         }
         else if (dialogType == DialogType.Minus1) {
             
-            if (modelInvestigator.CurrentSanity < modelInvestigator.CurrentStamina) {
+            if (modelInvestigator.CurrentSanity > modelInvestigator.CurrentStamina) {
                 sanityRadio.Value = true;
             } else {
                 staminaRadio.Value = true;

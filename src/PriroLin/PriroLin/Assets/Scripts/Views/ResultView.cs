@@ -59,7 +59,10 @@ public class ResultView : MonoBehaviour {
 	public void SetVisible(bool willBeVisible)
 	{
 		imageIcon.Hide(!willBeVisible);
-		textQty.Hide(!willBeVisible);
+		textQty.Hide(!willBeVisible || modelNotification == null || (modelNotification.Data <= 1 && modelNotification.Data >= 0));
+		if(imageEffect != null){
+			imageEffect.Hide(!willBeVisible || modelInventory == null);
+		}
 		isVisible = willBeVisible;
 	}
 	
