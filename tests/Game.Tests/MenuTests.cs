@@ -203,8 +203,9 @@ public class MenuTests
         Assert.Equal("Top9", board.GetEntries()[0].name);
     }
 
-    // J6: credits show the version, a how-to-play video is marked watched and played, the help guide opens,
-    // and the in-game video dialog plays its video; the guide's previous topic stops at the first.
+    // J6: the main panel, shown again, wipes off to the right; credits show the version, a how-to-play video is
+    // marked watched and played, the help guide opens behind a wipe that comes to the centre and fades out, and
+    // the in-game video dialog plays its video; the guide's previous topic stops at the first.
     [Fact]
     public void CreditsHowToPlayHelpGuideAndVideoTutorials()
     {
@@ -213,6 +214,13 @@ public class MenuTests
         iPhoneUtils.moviesPlayed.Clear();
         GameOptions.Instance.HelpVideo2Watched = false;
         GameOptions.Instance.HelpVideo3Watched = false;
+        Vector3 wipeRight = new Vector3(40f, 0f, 1.01f);
+        menu.ShowMainPanel();
+        Scene.Frames(0.6f);
+        Assert.Equal(wipeRight, menu.imageWipePanel.transform.localPosition);
+        menu.ShowMainPanel();
+        Scene.Frames(0.6f);
+        Assert.Equal(wipeRight, menu.imageWipePanel.transform.localPosition);
 
         main.ButtonCreditsSelected();
         Scene.Frames(0.1f);
@@ -230,6 +238,9 @@ public class MenuTests
 
         main.ButtonHelpGuideSelected();
         Scene.Frames(1f);
+        Assert.Equal(new Vector3(0f, 0f, 1.01f), menu.imageWipePanel.transform.localPosition);
+        Assert.Equal(0f, menu.imageWipePanel.color.a);
+        Assert.False(menu.imageWipePanel.gameObject.activeSelf);
         HelpViewController help = menu.helpPanel;
         Assert.Equal(62, help.listTableOfContents.Count);
         Assert.Equal(0, help.CurrentHelpIndex);
@@ -252,6 +263,25 @@ public class MenuTests
         tutorial.ConfirmDialog();
         Scene.Frames(5f);
         Assert.Equal(Application.persistentDataPath + "/es_h2p2.mp4", iPhoneUtils.moviesPlayed[1]);
+    }
+
+    // Menu rule: the Ancient One panel shows each Ancient One's attack requirements on its task icons.
+    [Fact]
+    public void AncientOnePanelShowsEachAttack()
+    {
+        MainMenu();
+        MenuAncientOnePanelView panel = GameScene.Make<MenuAncientOnePanelView>();
+        panel.LoadView();                 // Azathoth: no attack task
+        Assert.False(panel.taskIconTray.activeSelf);
+
+        panel.ShowNextAO();               // Cthulhu: a terror, a lore, a peril
+        Assert.Equal(AncientOne.AncientOneID.Cthulhu, panel.GetAncientOne().ID);
+        Assert.Equal(new[] { "Terror", "Lore", "Peril" }, new[] { panel.taskIcons[0].imageIcon.animationPlayed,
+            panel.taskIcons[1].imageIcon.animationPlayed, panel.taskIcons[2].imageIcon.animationPlayed });
+
+        panel.ShowNextAO();               // Hastur: investigation (as many as it takes), a lore, a terror
+        Assert.Equal("Investigation", panel.taskIcons[0].imageIcon.animationPlayed);
+        Assert.Equal("X", panel.taskIcons[0].textCount.Text);
     }
 
     // The MainMenu scene: resources, audio, the video canvas, the menu controller with its main panel

@@ -199,6 +199,7 @@ public class MenuMainPanelView : MonoBehaviour
 	public void UnloadTextures()
 	{
 		matFogBG.mainTexture = null;
+		matPeopleBG.mainTexture = null;
 	}
 	
 	protected void AnimationDelegateButtonStarted(EZAnimation anim)
@@ -326,7 +327,7 @@ public class MenuMainPanelView : MonoBehaviour
 			}
 			// lightning time
 			float kLightningDuration = Random.Range (0.1f, 0.25f);
-			int numFlashes = Random.Range(kNumLightningFlashesMin, kNumLightningFlashesMax);
+			int numFlashes = Random.Range(kNumLightningFlashesMin, kNumLightningFlashesMax + 1);
 			int curFlash = 0;
 			bool isLightning = true;
 			while(curFlash < numFlashes) {

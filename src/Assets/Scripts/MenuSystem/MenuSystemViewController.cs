@@ -145,7 +145,7 @@ public class MenuSystemViewController : MonoBehaviour
     {
         PrepareWipeAnimation();
 
-        curWipeAnimation = FadeSprite.Do(imageWipePanel, EZAnimation.ANIM_MODE.By, 
+        curWipeAnimation = FadeSprite.Do(imageWipePanel, EZAnimation.ANIM_MODE.FromTo, 
             new Color(0,0,0,1.0f), new Color(0,0,0,0.0f), EZAnimation.cubicOut, kWipeDuration, 0.0f, null, AnimationDelegateWipeDoneHidden);
     }
 
@@ -154,7 +154,7 @@ public class MenuSystemViewController : MonoBehaviour
         PrepareWipeAnimation();
         
         curWipeAnimation = AnimatePosition.Do(imageWipePanel.gameObject,
-            EZAnimation.ANIM_MODE.By,
+            EZAnimation.ANIM_MODE.FromTo,
             wipeRightPos, wipeCenterPos, EZAnimation.linear, kWipeDuration, 0, null, AnimationDelegateWipeDone);
     }
     
@@ -163,7 +163,7 @@ public class MenuSystemViewController : MonoBehaviour
         PrepareWipeAnimation();
         
         curWipeAnimation = AnimatePosition.Do(imageWipePanel.gameObject,
-            EZAnimation.ANIM_MODE.By,
+            EZAnimation.ANIM_MODE.FromTo,
             wipeCenterPos, wipeRightPos,
             EZAnimation.linear, kWipeDuration, 0, null, AnimationDelegateWipeDone);        
     }

@@ -218,6 +218,12 @@ public class MenuAncientOnePanelView : MonoBehaviour
 			taskIcons[1].Visible(true);
 			taskIcons[2].Visible(true);
 		}
+
+		// Show this Ancient One's requirements on the icons shown
+		for (int i = 0; i < attackTask.Count && i < taskIcons.Count; i++)
+		{
+			taskIcons[i].LoadModel(false, attackTask[i]);
+		}
 	}
 
 	protected int GetNextIndex()

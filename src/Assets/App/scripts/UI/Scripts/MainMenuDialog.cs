@@ -103,7 +103,7 @@ public class MainMenuDialog : MonoBehaviour
         {
             Confirm();
         }
-        else if (Cancel != null)
+        else if (!isConfirmed && Cancel != null)
         {
             Cancel();
         }
