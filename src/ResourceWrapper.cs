@@ -230,20 +230,22 @@ public class ResourceWrapper : MonoBehaviour
                     {
                         Debug.Log("Unable to load asset bundle for: " + requestToLoad + " at URL: " + fullFileURL);
                     }
-                    
-                    Texture2D toApply = (Texture2D)wwwRequest.assetBundle.mainAsset;
-
-                    foreach(Material toApplyTo in allMaterials)
+                    else
                     {
-                        toApplyTo.mainTexture = toApply;
+                        Texture2D toApply = (Texture2D)assetBundle.mainAsset;
+
+                        foreach(Material toApplyTo in allMaterials)
+                        {
+                            toApplyTo.mainTexture = toApply;
+                        }
+
+                        assetBundle.Unload(false);
                     }
-
-                    assetBundle.Unload(false);
                 }
-
-                requestToLoad.materialsToApplyTo.Clear();
-                pendingRequests.Remove(requestToLoad);
             }
+
+            requestToLoad.materialsToApplyTo.Clear();
+            pendingRequests.Remove(requestToLoad);
         }
     }
 
@@ -282,13 +284,16 @@ public class ResourceWrapper : MonoBehaviour
                 {
                     Debug.Log("Unable to load asset bundle for: " + requestToLoad + " at URL: " + fullFileURL);
                 }
-                    
-                requestToLoad.loadedClip = (AudioClip)wwwRequest.assetBundle.mainAsset;
-                pendingAudioRequests.Remove(requestToLoad);
-                requestToLoad.isLoaded = true;
-                    
-                assetBundle.Unload(false);
+                else
+                {
+                    requestToLoad.loadedClip = (AudioClip)assetBundle.mainAsset;
+                    assetBundle.Unload(false);
+                }
             }
+
+            // Loaded, or failed with no clip: the caller stops waiting either way
+            pendingAudioRequests.Remove(requestToLoad);
+            requestToLoad.isLoaded = true;
         }
     }
 
@@ -315,7 +320,7 @@ public class ResourceWrapper : MonoBehaviour
                 assetVersion = int.Parse(rawData[1]);
             }
 
-            resourceManifest.Add(fileName, assetVersion);
+            resourceManifest[fileName] = assetVersion;
         }
     }
 }

@@ -290,6 +290,10 @@ public class AudioManager : MonoBehaviour {
             if (!sourceMusic.isPlaying)
             {
                 RandomlyPlayMusicFromSelections();
+                if (!sourceMusic.isPlaying)
+                {
+                    sourceMusic.Play();
+                }
             }
         }
     }
@@ -318,7 +322,8 @@ public class AudioManager : MonoBehaviour {
         {
             
             currentMusicPhase = newPhase;
-            StartCoroutine(LoadResourcesForPhase(currentMusicPhase));
+            StopCoroutine("LoadResourcesForPhase");
+            StartCoroutine("LoadResourcesForPhase", currentMusicPhase);
         }
     }
 
