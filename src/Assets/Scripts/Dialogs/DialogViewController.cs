@@ -139,7 +139,6 @@ public class DialogViewController : MonoBehaviour
 		}
 		
 		if (dialogQueue.Count == 0) {
-			isShowingDialog = false;
 			HideShades();
 		}
 	}

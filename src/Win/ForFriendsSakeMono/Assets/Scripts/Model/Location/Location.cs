@@ -263,7 +263,7 @@ public class Location
     public bool AssignMonsterToLocation(Monster toAssign)
     {
         // Start Deck can't take monsters
-        if (GetNumberMonsterTasks() >= kMaxNumMonsters || id == LocationID.Entrance)
+        if (!CanStoreMonster())
         {
             return false;
         }
