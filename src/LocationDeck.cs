@@ -85,8 +85,8 @@ public class LocationDeck {
 		string tempName = Localization.GetString(Localization.StringKey.Location_APeculiarSpecimen_Name);
 		string tempText = Localization.GetString(Localization.StringKey.Location_APeculiarSpecimen_Flavor);
 		string tempEffectText;
-		int tempGate = 2;
-		bool tempUnique = true;
+		int tempTrophy = 2;
+		bool tempStrictOrder = true;
 		bool tempOtherWorld = false;
 		System.Collections.Generic.List<Task> tasks = new System.Collections.Generic.List<Task>();
 		System.Collections.Generic.List<RollRequirement> taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -105,14 +105,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		System.Collections.Generic.List<GameNotification> fail = null;
 		LocationEffect locationEffect = null;
-		temp = new Location(Location.LocationID.APeculiarSpecimen, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.APeculiarSpecimen, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// ASecretGathering
 		tempName = Localization.GetString(Localization.StringKey.Location_ASecretGathering_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_ASecretGathering_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -134,14 +134,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Sanity);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.ASecretGathering, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.ASecretGathering, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// ATerribleDiscovery
 		tempName = Localization.GetString(Localization.StringKey.Location_ATerribleDiscovery_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_ATerribleDiscovery_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -164,14 +164,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.ATerribleDiscovery, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.ATerribleDiscovery, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// AdministrationOffice
 		tempName = Localization.GetString(Localization.StringKey.Location_AdministrationOffice_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_AdministrationOffice_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -187,14 +187,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.ClueCurrent));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.AdministrationOffice, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.AdministrationOffice, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// AncientRelics
 		tempName = Localization.GetString(Localization.StringKey.Location_AncientRelics_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_AncientRelics_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -214,14 +214,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Sanity);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.AncientRelics, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.AncientRelics, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// BloodOnTheFloor
 		tempName = Localization.GetString(Localization.StringKey.Location_BloodOnTheFloor_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_BloodOnTheFloor_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -242,14 +242,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.BloodOnTheFloor, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.BloodOnTheFloor, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// DidYouHearThat
 		tempName = Localization.GetString(Localization.StringKey.Location_DidYouHearThat_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_DidYouHearThat_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -271,14 +271,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.DieGreen, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Immediate_LockGreen);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Immediate, tempEffectText, fail);
-		temp = new Location(Location.LocationID.DidYouHearThat, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.DidYouHearThat, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// DontFallAsleep
 		tempName = Localization.GetString(Localization.StringKey.Location_DontFallAsleep_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_DontFallAsleep_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -300,14 +300,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.SanityAll, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Midnight_AllLose1Sanity);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.AtMidnight, tempEffectText, fail);
-		temp = new Location(Location.LocationID.DontFallAsleep, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.DontFallAsleep, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// ForgottenKnowledge
 		tempName = Localization.GetString(Localization.StringKey.Location_ForgottenKnowledge_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_ForgottenKnowledge_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -324,14 +324,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.ForgottenKnowledge, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.ForgottenKnowledge, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// GalaInTheGreatHall
 		tempName = Localization.GetString(Localization.StringKey.Location_GalaInTheGreatHall_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_GalaInTheGreatHall_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -356,14 +356,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.DieYellow, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Immediate_LockYellow);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Immediate, tempEffectText, fail);
-		temp = new Location(Location.LocationID.GalaInTheGreatHall, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.GalaInTheGreatHall, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// GateToElsewhere
 		tempName = Localization.GetString(Localization.StringKey.Location_GateToElsewhere_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_GateToElsewhere_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -382,14 +382,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.Doom));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.GateToElsewhere, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.GateToElsewhere, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// HallwayOnFire
 		tempName = Localization.GetString(Localization.StringKey.Location_HallwayOnFire_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_HallwayOnFire_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -412,14 +412,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Stamina);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.HallwayOnFire, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.HallwayOnFire, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// HauntedByAShadowyFigure
 		tempName = Localization.GetString(Localization.StringKey.Location_HauntedByAShadowyFigure_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_HauntedByAShadowyFigure_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -442,14 +442,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.Monster));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_MonsterAppears);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.HauntedByAShadowyFigure, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.HauntedByAShadowyFigure, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// HorribleVisions
 		tempName = Localization.GetString(Localization.StringKey.Location_HorribleVisions_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_HorribleVisions_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -473,14 +473,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.Doom, 1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Midnight_AddDoom2);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.AtMidnight, tempEffectText, fail);
-		temp = new Location(Location.LocationID.HorribleVisions, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.HorribleVisions, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// KoiPond
 		tempName = Localization.GetString(Localization.StringKey.Location_KoiPond_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_KoiPond_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -504,14 +504,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.TerrorLocationFail, 1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_FailLocation);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, partial);
-		temp = new Location(Location.LocationID.KoiPond, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, fail, locationEffect);
+		temp = new Location(Location.LocationID.KoiPond, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, fail, locationEffect);
 		locations.Add(temp);
 
 		// LateNightBreakIn
 		tempName = Localization.GetString(Localization.StringKey.Location_LateNightBreakIn_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_LateNightBreakIn_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -530,14 +530,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.TrophyCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Trophy);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, partial);
-		temp = new Location(Location.LocationID.LateNightBreakIn, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, fail, locationEffect);
+		temp = new Location(Location.LocationID.LateNightBreakIn, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, fail, locationEffect);
 		locations.Add(temp);
 
 		// LightsOut
 		tempName = Localization.GetString(Localization.StringKey.Location_LightsOut_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_LightsOut_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -562,14 +562,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.Doom));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.LightsOut, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.LightsOut, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// MedusaExhibit
 		tempName = Localization.GetString(Localization.StringKey.Location_MedusaExhibit_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_MedusaExhibit_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -597,14 +597,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.DiscardTerrorDice, 1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_DiscardTerrorDice);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.MedusaExhibit, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.MedusaExhibit, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// MysteriousTome
 		tempName = Localization.GetString(Localization.StringKey.Location_MysteriousTome_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_MysteriousTome_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -624,14 +624,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.Doom));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.MysteriousTome, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.MysteriousTome, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// PleaseDoNotTouchTheExhibits
 		tempName = Localization.GetString(Localization.StringKey.Location_PleaseDoNotTouchTheExhibits_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_PleaseDoNotTouchTheExhibits_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -657,14 +657,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.Doom, 1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_AddDoom);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.PleaseDoNotTouchTheExhibits, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.PleaseDoNotTouchTheExhibits, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// RiotInTheStreets
 		tempName = Localization.GetString(Localization.StringKey.Location_RiotInTheStreets_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_RiotInTheStreets_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -683,14 +683,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Stamina);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.RiotInTheStreets, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.RiotInTheStreets, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// RemainsOfTheHighPriest
 		tempName = Localization.GetString(Localization.StringKey.Location_RemainsOfTheHighPriest_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_RemainsOfTheHighPriest_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -711,14 +711,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.DiscardTerrorDice));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_DiscardTerrorDice);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, partial);
-		temp = new Location(Location.LocationID.RemainsOfTheHighPriest, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, fail, locationEffect);
+		temp = new Location(Location.LocationID.RemainsOfTheHighPriest, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, fail, locationEffect);
 		locations.Add(temp);
 
 		// SomethingHasBrokenFree
 		tempName = Localization.GetString(Localization.StringKey.Location_SomethingHasBrokenFree_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_SomethingHasBrokenFree_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -741,14 +741,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.TerrorLocationFail));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_FailLocation);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.SomethingHasBrokenFree, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.SomethingHasBrokenFree, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// StayAwayFromTheWindows
 		tempName = Localization.GetString(Localization.StringKey.Location_StayAwayFromTheWindows_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_StayAwayFromTheWindows_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -769,14 +769,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.Doom));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.StayAwayFromTheWindows, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.StayAwayFromTheWindows, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TempestInATeapot
 		tempName = Localization.GetString(Localization.StringKey.Location_TempestInATeapot_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TempestInATeapot_Flavor);
-		tempGate = 1;
-		tempUnique = true;
+		tempTrophy = 1;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -798,14 +798,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.Doom));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TempestInATeapot, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TempestInATeapot, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// Archives
 		tempName = Localization.GetString(Localization.StringKey.Location_Archives_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_Archives_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -828,14 +828,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.Archives, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.Archives, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// Curator
 		tempName = Localization.GetString(Localization.StringKey.Location_Curator_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_Curator_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -860,14 +860,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.TrophyAll, -2));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Midnight_Lose2Trophies);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.AtMidnight, tempEffectText, fail);
-		temp = new Location(Location.LocationID.Curator, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.Curator, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheElderSign
 		tempName = Localization.GetString(Localization.StringKey.Location_TheElderSign_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheElderSign_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -893,14 +893,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheElderSign, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheElderSign, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheGiftShop
 		tempName = Localization.GetString(Localization.StringKey.Location_TheGiftShop_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheGiftShop_Flavor);
-		tempGate = 1;
-		tempUnique = true;
+		tempTrophy = 1;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -917,14 +917,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheGiftShop, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheGiftShop, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheGuidedTour
 		tempName = Localization.GetString(Localization.StringKey.Location_TheGuidedTour_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheGuidedTour_Flavor);
-		tempGate = 1;
-		tempUnique = true;
+		tempTrophy = 1;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -947,14 +947,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheGuidedTour, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheGuidedTour, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheGraveyard
 		tempName = Localization.GetString(Localization.StringKey.Location_TheGraveyard_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheGraveyard_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -979,14 +979,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.DiscardTerrorDice));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_DiscardTerrorDice);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, partial);
-		temp = new Location(Location.LocationID.TheGraveyard, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, fail, locationEffect);
+		temp = new Location(Location.LocationID.TheGraveyard, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, fail, locationEffect);
 		locations.Add(temp);
 
 		// TheHallOfTheDead
 		tempName = Localization.GetString(Localization.StringKey.Location_TheHallOfTheDead_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheHallOfTheDead_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1009,14 +1009,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheHallOfTheDead, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheHallOfTheDead, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheHedgeMaze
 		tempName = Localization.GetString(Localization.StringKey.Location_TheHedgeMaze_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheHedgeMaze_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1040,14 +1040,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.StaminaAll, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Midnight_AllLose1Stamina);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.AtMidnight, tempEffectText, fail);
-		temp = new Location(Location.LocationID.TheHedgeMaze, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheHedgeMaze, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// HiddenPassage
 		tempName = Localization.GetString(Localization.StringKey.Location_HiddenPassage_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_HiddenPassage_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1070,14 +1070,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.HiddenPassage, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.HiddenPassage, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheKeyToBeyond
 		tempName = Localization.GetString(Localization.StringKey.Location_TheKeyToBeyond_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheKeyToBeyond_Flavor);
-		tempGate = 1;
-		tempUnique = true;
+		tempTrophy = 1;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1100,14 +1100,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Sanity);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.TheKeyToBeyond, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheKeyToBeyond, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheLoadingDock
 		tempName = Localization.GetString(Localization.StringKey.Location_TheLoadingDock_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheLoadingDock_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1128,14 +1128,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.DiscardTerrorDice));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_DiscardTerrorDice);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.TheLoadingDock, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheLoadingDock, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheMissingRecords
 		tempName = Localization.GetString(Localization.StringKey.Location_TheMissingRecords_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheMissingRecords_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1153,14 +1153,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheMissingRecords, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheMissingRecords, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// SecurityOffice
 		tempName = Localization.GetString(Localization.StringKey.Location_SecurityOffice_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_SecurityOffice_Flavor);
-		tempGate = 1;
-		tempUnique = true;
+		tempTrophy = 1;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1182,14 +1182,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.SecurityOffice, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.SecurityOffice, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// StorageCloset
 		tempName = Localization.GetString(Localization.StringKey.Location_StorageCloset_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_StorageCloset_Flavor);
-		tempGate = 2;
-		tempUnique = true;
+		tempTrophy = 2;
+		tempStrictOrder = true;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1210,14 +1210,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.Doom));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.StorageCloset, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.StorageCloset, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheWritingOnTheWall
 		tempName = Localization.GetString(Localization.StringKey.Location_TheWritingOnTheWall_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheWritingOnTheWall_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1238,14 +1238,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.TrophyCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Trophy);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.TheWritingOnTheWall, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheWritingOnTheWall, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TheresSomethingInTheBasement
 		tempName = Localization.GetString(Localization.StringKey.Location_TheresSomethingInTheBasement_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheresSomethingInTheBasement_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1267,14 +1267,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheresSomethingInTheBasement, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheresSomethingInTheBasement, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// TransportedByMagic
 		tempName = Localization.GetString(Localization.StringKey.Location_TransportedByMagic_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TransportedByMagic_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1297,14 +1297,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.Doom, 1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Midnight_AddDoom1);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.AtMidnight, tempEffectText, fail);
-		temp = new Location(Location.LocationID.TransportedByMagic, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TransportedByMagic, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// UnnaturalHabitat
 		tempName = Localization.GetString(Localization.StringKey.Location_UnnaturalHabitat_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_UnnaturalHabitat_Flavor);
-		tempGate = 1;
-		tempUnique = false;
+		tempTrophy = 1;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1324,14 +1324,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Sanity);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.UnnaturalHabitat, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.UnnaturalHabitat, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// VerminInThePipes
 		tempName = Localization.GetString(Localization.StringKey.Location_VerminInThePipes_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_VerminInThePipes_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1354,14 +1354,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.VerminInThePipes, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.VerminInThePipes, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// WeNeedToFindHelp
 		tempName = Localization.GetString(Localization.StringKey.Location_WeNeedToFindHelp_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_WeNeedToFindHelp_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1385,14 +1385,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.DieRed, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Immediate_LockRed);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Immediate, tempEffectText, fail);
-		temp = new Location(Location.LocationID.WeNeedToFindHelp, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.WeNeedToFindHelp, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// WhenNightFalls
 		tempName = Localization.GetString(Localization.StringKey.Location_WhenNightFalls_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_WhenNightFalls_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1415,14 +1415,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.WhenNightFalls, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.WhenNightFalls, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// YouBecomeThatWhichYouFearMost
 		tempName = Localization.GetString(Localization.StringKey.Location_YouBecomeThatWhichYouFearMost_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_YouBecomeThatWhichYouFearMost_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = false;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1443,7 +1443,7 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.Monster));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Midnight_MonsterAppears);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.AtMidnight, tempEffectText, fail);
-		temp = new Location(Location.LocationID.YouBecomeThatWhichYouFearMost, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.YouBecomeThatWhichYouFearMost, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		locations.Add(temp);
 
 		// ** Portals **
@@ -1451,8 +1451,8 @@ public class LocationDeck {
 		// AnotherDimension
 		tempName = Localization.GetString(Localization.StringKey.Location_AnotherDimension_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_AnotherDimension_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1474,14 +1474,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.AnotherDimension, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.AnotherDimension, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 
 		// CityOfTheGreatRace
 		tempName = Localization.GetString(Localization.StringKey.Location_CityOfTheGreatRace_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_CityOfTheGreatRace_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1503,14 +1503,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.CityOfTheGreatRace, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.CityOfTheGreatRace, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 
 		// GreatHallOfCeleano
 		tempName = Localization.GetString(Localization.StringKey.Location_GreatHallOfCeleano_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_GreatHallOfCeleano_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1532,14 +1532,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.GreatHallOfCeleano, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.GreatHallOfCeleano, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 
 		// PlateauOfLeng
 		tempName = Localization.GetString(Localization.StringKey.Location_PlateauOfLeng_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_PlateauOfLeng_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1565,14 +1565,14 @@ public class LocationDeck {
 		fail.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		tempEffectText = Localization.GetString(Localization.StringKey.LocationEffect_Terror_Lose1Sanity);
 		locationEffect = new LocationEffect(LocationEffect.EffectTiming.Terror, tempEffectText, fail);
-		temp = new Location(Location.LocationID.PlateauOfLeng, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.PlateauOfLeng, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 
 		// Rlyeh
 		tempName = Localization.GetString(Localization.StringKey.Location_Rlyeh_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_Rlyeh_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1598,14 +1598,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.Rlyeh, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.Rlyeh, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 
 		// TheAbyss
 		tempName = Localization.GetString(Localization.StringKey.Location_TheAbyss_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheAbyss_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1629,14 +1629,14 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheAbyss, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheAbyss, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 
 		// TheDreamlands
 		tempName = Localization.GetString(Localization.StringKey.Location_TheDreamlands_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_TheDreamlands_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1652,14 +1652,14 @@ public class LocationDeck {
 		partial = new System.Collections.Generic.List<GameNotification>();
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.TheDreamlands, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.TheDreamlands, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 
 		// Yuggoth
 		tempName = Localization.GetString(Localization.StringKey.Location_Yuggoth_Name);
 		tempText = Localization.GetString(Localization.StringKey.Location_Yuggoth_Flavor);
-		tempGate = 2;
-		tempUnique = false;
+		tempTrophy = 2;
+		tempStrictOrder = false;
 		tempOtherWorld = true;
 		tasks = new System.Collections.Generic.List<Task>();
 		taskReqs = new System.Collections.Generic.List<RollRequirement>();
@@ -1681,7 +1681,7 @@ public class LocationDeck {
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.SanityCurrent, -1));
 		partial.Add(new GameNotification(GameNotification.GameNotificationType.StaminaCurrent, -1));
 		locationEffect = null;
-		temp = new Location(Location.LocationID.Yuggoth, tempName, tempText, tempGate, tempUnique, tempOtherWorld, tasks, success, partial, locationEffect);
+		temp = new Location(Location.LocationID.Yuggoth, tempName, tempText, tempTrophy, tempStrictOrder, tempOtherWorld, tasks, success, partial, locationEffect);
 		portals.Add(temp);
 	}
 }
