@@ -22,14 +22,14 @@ public class MonsterPool {
 	/// </summary>
 	/// <returns>A random monster from the pool</returns>
 	public Monster GetRandomMonster() {
-		int attempts = availableMonsters.Count;
-		if (attempts <= 0) {
+		int numAvailable = availableMonsters.Count;
+		if (numAvailable <= 0) {
 			// Fill and retry
 			CreateMonsterPool();
-			attempts = availableMonsters.Count;
+			numAvailable = availableMonsters.Count;
 		}
 
-		int index = Random.Range (0, attempts);
+		int index = Random.Range (0, numAvailable);
 		Monster toReturn = availableMonsters [index];
 		availableMonsters.RemoveAt(index);
 		return toReturn;
