@@ -673,7 +673,7 @@ public class Location
         PlayerPrefs.SetInt(prefixString + kKeyNumMonsters, numMonsters);
 
         int monstersSaved = 0;
-        int indextSaved = 0;
+        int taskIndex = 0;
 
         for (int i = 0; i < tasks.Count; ++i)
         {
@@ -686,12 +686,12 @@ public class Location
                 string indexKey = prefixString + kPrefixTaskIndex + monstersSaved.ToString();
 
                 PlayerPrefs.SetInt(monsterKey, (int)((t as Monster).ID));
-                PlayerPrefs.SetInt(indexKey, indextSaved);
+                PlayerPrefs.SetInt(indexKey, taskIndex);
 
                 ++monstersSaved;
             }
 
-                ++indextSaved;
+                ++taskIndex;
         }
 
 		PlayerPrefs.SetInt(kKeyNumMonsters, (int)id);
