@@ -39,7 +39,7 @@ public class MythosDeck
 
     public void ReturnCard(MythosCard toReturn)
     {
-        if ((object)toReturn == (object)emptyMythos)
+        if (toReturn == emptyMythos)
             return;
 
         cards.Add(toReturn);
