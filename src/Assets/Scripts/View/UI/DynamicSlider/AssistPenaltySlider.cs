@@ -45,14 +45,14 @@ public class AssistPenaltySlider : MonoBehaviour {
 		{
 			buttonSanity.Text = (investigatorSanity+kSliderModifier).ToString();
 			curState = AssistPenaltyState.Sanity;
-			slider.Value = 0.0f;
+			slider.Value = kSanityValue;
 			buttonStamina.Text = investigatorStamina.ToString();
 		}
 		else
 		{
 			buttonStamina.Text = (investigatorStamina+kSliderModifier).ToString();
 			curState = AssistPenaltyState.Stamina;
-			slider.Value = 1.0f;
+			slider.Value = kStaminaValue;
 			buttonSanity.Text = investigatorSanity.ToString();
 		}
 		
@@ -63,12 +63,12 @@ public class AssistPenaltySlider : MonoBehaviour {
 
 	public void StaminaSelected()
 	{
-		slider.Value = 1f;
+		slider.Value = kStaminaValue;
 	}
 
 	public void SanitySelected()
 	{
-		slider.Value = 0f;
+		slider.Value = kSanityValue;
 	}
 
 	protected void SliderInputDelegate(ref POINTER_INFO ptr)
@@ -92,7 +92,7 @@ public class AssistPenaltySlider : MonoBehaviour {
 		//update text
 		if (isInitializing == false)
 		{
-			if (Mathf.Round(slider.Value) == 0.0f)	// if it is rounded at 0
+			if (Mathf.Round(slider.Value) == kSanityValue)	// if it is rounded at 0
 			{
 				UpdateTextForSanity();
 			}
