@@ -309,8 +309,7 @@ public class TaskView : MonoBehaviour
         DieView die = dropParams.dragObj.transform.parent.gameObject.GetComponent<DieView>();
         Die dieModel = die.ModelObject;
         
-        IEZDragDrop drag = dropParams.dragObj as IEZDragDrop;
-        drag.DropHandled = cntlr.DieDroppedOnTask(dieModel, this);
+        dropParams.dragObj.DropHandled = cntlr.DieDroppedOnTask(dieModel, this);
     }
 
     public void ReloadModel()

@@ -39,7 +39,7 @@ public class DynamicDieSideSelectionView : MonoBehaviour
     public void SetButtonValue(bool isOn)
     {
         button.Value = isOn;
-        ButtonValueChanged(button as IUIObject);
+        ButtonValueChanged(button);
     }
     
     protected void SetImageEnabled(bool isEnabled)
