@@ -78,8 +78,7 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
     public void DiceRollingDone()
     {
         ChangeState(AncientOneBattleStates.PostRoll);
-        GameModel e = GameModel.Instance;
-        taskAncientOne.ShowCompletable(aoTask.CanBeCompletedWithDice(e.GetRollingDice())); // check and see if the user has won
+        taskAncientOne.ShowCompletable(aoTask.CanBeCompletedWithDice(GameModel.Instance.GetRollingDice())); // check and see if the user has won
     }
 
     public void SetActive(bool isActive)
@@ -105,10 +104,9 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
                 GameNotificationProcessor.Instance.PostNotification(new GameNotification(GameNotification.GameNotificationType.Doom,1),this);
                 SetDoomTrack(modelAncientOne);
             }
-            GameModel e = GameModel.Instance;
 
             bool chosenIsSanity = (RandFuncs.RndRange(2) == 0);
-            foreach(Investigator current in e.GetAllInvestigators())
+            foreach(Investigator current in GameModel.Instance.GetAllInvestigators())
             {
                 if(current.Status == Investigator.InvestigatorState.Playable )
                 {
@@ -169,8 +167,7 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
 
     protected bool EnoughDiceForTask()
     {
-        int cng = GameModel.Instance.GetRollingDice().Count;
-        if(cng < aoTask.RequiredItems.Count)
+        if(GameModel.Instance.GetRollingDice().Count < aoTask.RequiredItems.Count)
             return false;
         return true;
     }
@@ -218,7 +215,7 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
     }
     protected void RegisterNotificationListeners()
     {
-        var gnp = GameNotificationProcessor.Instance;
+        GameNotificationProcessor gnp = GameNotificationProcessor.Instance;
         
         gnp.AddEventListener(GameNotification.GameNotificationType.DieStateChanged,ListenerDieChanged);
     }
