@@ -105,12 +105,12 @@ public class AncientOneBattlePlayViewController : MonoBehaviour,IDialogDieParent
                 SetDoomTrack(modelAncientOne);
             }
 
-            bool chosenIsSanity = (RandFuncs.RndRange(2) == 0);
+            bool chosenIsStamina = (RandFuncs.RndRange(2) == 0);
             foreach(Investigator current in GameModel.Instance.GetAllInvestigators())
             {
                 if(current.Status == Investigator.InvestigatorState.Playable )
                 {
-                    if(chosenIsSanity)
+                    if(chosenIsStamina)
                         current.SetMaxStamina(current.MaxStamina-1);
                     else
                         current.SetMaxSanity(current.MaxSanity-1);
