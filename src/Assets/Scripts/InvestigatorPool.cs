@@ -92,8 +92,8 @@ public class InvestigatorPool
         string newTitle;
         string newGEName;
         string newGEText;
-        int newLuck;
         int newSanity;
+        int newStamina;
         List<InventoryItem.InventoryType> newInitItems = new List<InventoryItem.InventoryType>();
 
         // NUN
@@ -102,8 +102,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Nun_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Nun_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Nun_GameEffect_Text);
-        newLuck = 7;
-        newSanity = 3;
+        newSanity = 7;
+        newStamina = 3;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
@@ -113,8 +113,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -124,8 +124,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Professor_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Professor_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Professor_GameEffect_Text);
-        newLuck = 7;
-        newSanity = 3;
+        newSanity = 7;
+        newStamina = 3;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.Spell);
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
@@ -134,8 +134,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -145,8 +145,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Author_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Author_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Author_GameEffect_Text);
-        newLuck = 6;
-        newSanity = 4;
+        newSanity = 6;
+        newStamina = 4;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.Spell);
@@ -155,8 +155,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -166,8 +166,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Dilettante_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Dilettante_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Dilettante_GameEffect_Text);
-        newLuck = 6;
-        newSanity = 4;
+        newSanity = 6;
+        newStamina = 4;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.Spell);
@@ -176,8 +176,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -187,8 +187,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_PrivateEye_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_PrivateEye_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_PrivateEye_GameEffect_Text);
-        newLuck = 4;
-        newSanity = 6;
+        newSanity = 4;
+        newStamina = 6;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.Clue);
@@ -197,8 +197,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -208,8 +208,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Magician_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Magician_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Magician_GameEffect_Text);
-        newLuck = 5;
         newSanity = 5;
+        newStamina = 5;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
         newInitItems.Add(InventoryItem.InventoryType.Spell);
@@ -219,8 +219,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -230,8 +230,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Archaeologist_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Archaeologist_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Archaeologist_GameEffect_Text);
-        newLuck = 3;
-        newSanity = 7;
+        newSanity = 3;
+        newStamina = 7;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
@@ -241,8 +241,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -252,8 +252,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Researcher_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Researcher_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Researcher_GameEffect_Text);
-        newLuck = 5;
         newSanity = 5;
+        newStamina = 5;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.Clue);
@@ -262,8 +262,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -273,8 +273,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Scientist_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Scientist_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Scientist_GameEffect_Text);
-        newLuck = 6;
-        newSanity = 4;
+        newSanity = 6;
+        newStamina = 4;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
         newInitItems.Add(InventoryItem.InventoryType.Spell);
@@ -283,8 +283,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -294,8 +294,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Photographer_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Photographer_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Photographer_GameEffect_Text);
-        newLuck = 4;
-        newSanity = 6;
+        newSanity = 4;
+        newStamina = 6;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
@@ -304,8 +304,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -315,8 +315,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Gangster_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Gangster_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Gangster_GameEffect_Text);
-        newLuck = 3;
-        newSanity = 7;
+        newSanity = 3;
+        newStamina = 7;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
@@ -325,8 +325,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -336,8 +336,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Student_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Student_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Student_GameEffect_Text);
-        newLuck = 5;
         newSanity = 5;
+        newStamina = 5;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
@@ -346,8 +346,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -357,8 +357,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Drifter_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Drifter_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Drifter_GameEffect_Text);
-        newLuck = 4;
-        newSanity = 6;
+        newSanity = 4;
+        newStamina = 6;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
@@ -368,8 +368,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -379,8 +379,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Salesman_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Salesman_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Salesman_GameEffect_Text);
-        newLuck = 4;
-        newSanity = 6;
+        newSanity = 4;
+        newStamina = 6;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
@@ -390,8 +390,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -401,8 +401,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Psychologist_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Psychologist_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Psychologist_GameEffect_Text);
-        newLuck = 6;
-        newSanity = 4;
+        newSanity = 6;
+        newStamina = 4;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.UniqueItem);
@@ -411,8 +411,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
 
@@ -422,8 +422,8 @@ public class InvestigatorPool
         newTitle = Localization.GetString(Localization.StringKey.Investigator_Doctor_Title);
         newGEName = Localization.GetString(Localization.StringKey.Investigator_Doctor_GameEffect_Title);
         newGEText = Localization.GetString(Localization.StringKey.Investigator_Doctor_GameEffect_Text);
-        newLuck = 5;
         newSanity = 5;
+        newStamina = 5;
         newInitItems.Clear();
         newInitItems.Add(InventoryItem.InventoryType.CommonItem);
         newInitItems.Add(InventoryItem.InventoryType.Spell);
@@ -432,8 +432,8 @@ public class InvestigatorPool
                                             newTitle,
                                             newGEName,
                                             newGEText,
-                                            newLuck,
                                             newSanity,
+                                            newStamina,
                                             newInitItems);
         allInvestigators.Add(tempInvestigator);
     }
