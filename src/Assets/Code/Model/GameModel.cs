@@ -1705,15 +1705,15 @@ public class GameModel {
             }
 
             if ( ability != null ) {
-                bool failsafe = false;
+                bool hasImpact = false;
                 foreach ( GameNotification effect in ability.Effects ) {
                     if ( EffectHasImpact( effect ) ) {
-                        failsafe = true;
+                        hasImpact = true;
                         break;
                     }
                 }
 
-                if ( failsafe ) {
+                if ( hasImpact ) {
                     GameNotificationProcessor.Instance.PostNotification( new GameNotification( GameNotification.GameNotificationType.InvestigatorAbility_ActiveActivationAvailable ), activeInvestigator );
                 } else {
                     GameNotificationProcessor.Instance.PostNotification( new GameNotification( GameNotification.GameNotificationType.InvestigatorAbility_ActiveActivationUnavailable ), activeInvestigator );
