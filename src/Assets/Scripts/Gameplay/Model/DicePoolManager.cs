@@ -454,14 +454,14 @@ public class DicePoolManager {
    * DieLockRequestTypesWithSource - returns the die types of the lock requests made by the given source
    **/ 
   public List<Die.DieType> DieLockRequestTypesWithSource(object theSource) {
-    List<Die.DieType> removeList = new List<Die.DieType>();
+    List<Die.DieType> lockTypes = new List<Die.DieType>();
     foreach (DieLockRequest request in this.lockRequests) {
       if(request.source == theSource) {
-        removeList.Add(request.dieTypeToLock);
+        lockTypes.Add(request.dieTypeToLock);
       }
     }
     
-    return removeList;
+    return lockTypes;
   }
   
 #endregion Public Methods
