@@ -30,7 +30,7 @@ public class InventoryListView : MonoBehaviour
         
         foreach(InventoryItem curItem in items)
         {
-            GameObject curObject = (GameObject)listItems.CreateItem(prefabActionView).gameObject;
+            GameObject curObject = listItems.CreateItem(prefabActionView).gameObject;
             InventoryItemView curView = curObject.GetComponent<InventoryItemView>();
             curView.LoadModel(curItem);
             curView.Selected += new InventoryItemView.InventoryItemSelectedDelegate(InventoryViewSelected);
@@ -48,7 +48,7 @@ public class InventoryListView : MonoBehaviour
         
         foreach(InventoryItem curItem in activeItems)
         {
-            GameObject curObject = (GameObject)listItems.CreateItem(prefabActionView).gameObject;
+            GameObject curObject = listItems.CreateItem(prefabActionView).gameObject;
             InventoryItemView curView = curObject.GetComponent<InventoryItemView>();
             curView.LoadModel(curItem);
             curView.Selected += new InventoryItemView.InventoryItemSelectedDelegate(InventoryViewSelected);
@@ -56,7 +56,7 @@ public class InventoryListView : MonoBehaviour
 
         foreach (InventoryItem curDisabled in disabledItems)
         {
-            GameObject curObject = (GameObject)listItems.CreateItem(prefabActionView).gameObject;
+            GameObject curObject = listItems.CreateItem(prefabActionView).gameObject;
             InventoryItemView curView = curObject.GetComponent<InventoryItemView>();
             curView.LoadModel(curDisabled);
             curView.Selected += new InventoryItemView.InventoryItemSelectedDelegate(InventoryViewSelected);

@@ -177,10 +177,10 @@ public class InvestigatorSelectView : MonoBehaviour
         switch (toApply.ID)
         {
             case GameNotification.GameNotificationType.SanityAll:
-                ApplyAnimation(textSanity, (int)toApply.Data);
+                ApplyAnimation(textSanity, toApply.Data);
                 break;
             case GameNotification.GameNotificationType.StaminaAll:
-                ApplyAnimation(textStamina, (int)toApply.Data);
+                ApplyAnimation(textStamina, toApply.Data);
                 break;
             case GameNotification.GameNotificationType.StaminaAnyFull:
                 textStamina.Text = modelInvestigator.MaxStamina.ToString();

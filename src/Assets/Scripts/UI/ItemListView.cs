@@ -20,7 +20,7 @@ public class ItemListView : MonoBehaviour
         for (int ii = 0; ii < withFrontBuffer; ii++)
         {
             UIListItemContainer objItem = listItems.CreateItem(prefabActionView) as UIListItemContainer;
-            QuickIconView quickView = objItem.gameObject.GetComponentInChildren<QuickIconView>() as QuickIconView;
+            QuickIconView quickView = objItem.gameObject.GetComponentInChildren<QuickIconView>();
             quickView.GetComponent<PackedSprite>().Hide(true);
         }
 
@@ -34,7 +34,7 @@ public class ItemListView : MonoBehaviour
                 go.SetActiveRecursively(true);
             }
 
-            UIListItem itemDisplay = go.GetComponent<UIListItem>() as UIListItem;
+            UIListItem itemDisplay = go.GetComponent<UIListItem>();
             itemDisplay.Data = ii;
             InventoryItemView itemView = itemDisplay.gameObject.GetComponent<InventoryItemView>();
 
@@ -56,7 +56,7 @@ public class ItemListView : MonoBehaviour
                 go.SetActiveRecursively(true);
             }
 
-            QuickIconView quickView = go.GetComponentInChildren<QuickIconView>() as QuickIconView;
+            QuickIconView quickView = go.GetComponentInChildren<QuickIconView>();
             quickView.GetComponent<PackedSprite>().Hide(true);
        
             if (isActive == false)
