@@ -190,13 +190,13 @@ public class MidnightViewController : MonoBehaviour
 	}
 	
 	protected IEnumerator CoroutineInitialSequence() {
-		AnimateRotation.Do(clockHand, EZAnimation.ANIM_MODE.FromTo, clockHandStartRot, clockHandFinalRot, EZAnimation.linear, 0.5f);
+		AnimateRotation.Do(clockHand, EZAnimation.ANIM_MODE.FromTo, clockHandStartRot, clockHandFinalRot, EZAnimation.linear, kHandRotDur);
 		
 		yield return new WaitForSeconds(0.5f);		
 		AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogMidnightChime);
 		
-		AnimatePosition.Do(clockParent,EZAnimation.ANIM_MODE.FromTo,clockStartPos,clockFinalPos,EZAnimation.linear,0.5f);
-		AnimateScale.Do(clockParent,EZAnimation.ANIM_MODE.FromTo,clockStartScale,clockFinalScale,EZAnimation.linear,0.5f);
+		AnimatePosition.Do(clockParent,EZAnimation.ANIM_MODE.FromTo,clockStartPos,clockFinalPos,EZAnimation.linear,kMoveScaleDur);
+		AnimateScale.Do(clockParent,EZAnimation.ANIM_MODE.FromTo,clockStartScale,clockFinalScale,EZAnimation.linear,kMoveScaleDur);
 		
 		imageMidnightIcon.Hide(false);
 		FadeSprite.Do(imageMidnightIcon,EZAnimation.ANIM_MODE.FromTo,colorFadeOut,colorFadeIn,EZAnimation.linear, 0.5f);
@@ -292,9 +292,9 @@ public class MidnightViewController : MonoBehaviour
 				curEffectView.LoadModel(effects[i]);
 				curEffectView.transform.localPosition = layoutPoints[i];
 				
-				AnimateScale.Do(curEffectView.gameObject,EZAnimation.ANIM_MODE.FromTo,effectStartScale,effectEndScale,EZAnimation.linear,0.5f);
+				AnimateScale.Do(curEffectView.gameObject,EZAnimation.ANIM_MODE.FromTo,effectStartScale,effectEndScale,EZAnimation.linear,kEffectShowScaleDur);
 				
-				yield return new WaitForSeconds(0.5f);
+				yield return new WaitForSeconds(kEffectShowDelay);
 			}
 			yield return new WaitForSeconds(0.5f);
 		}
@@ -310,7 +310,7 @@ public class MidnightViewController : MonoBehaviour
 		AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogMidnightChime);
 		
 		locationParent.SetActiveRecursively(true);
-		AnimateScale.Do(locationParent,EZAnimation.ANIM_MODE.FromTo,effectStartScale,effectEndScale,EZAnimation.linear,0.5f);
+		AnimateScale.Do(locationParent,EZAnimation.ANIM_MODE.FromTo,effectStartScale,effectEndScale,EZAnimation.linear,kLocationIconScaleDur);
 		
 		yield return new WaitForSeconds(0.5f);
 		
@@ -346,9 +346,9 @@ public class MidnightViewController : MonoBehaviour
 				curEffectView.LoadModel(effects[i]);
 				curEffectView.transform.localPosition = layoutPoints[i];
 				
-				AnimateScale.Do(curEffectView.gameObject,EZAnimation.ANIM_MODE.FromTo,effectStartScale,effectEndScale,EZAnimation.linear,0.5f);
+				AnimateScale.Do(curEffectView.gameObject,EZAnimation.ANIM_MODE.FromTo,effectStartScale,effectEndScale,EZAnimation.linear,kEffectShowScaleDur);
 				
-				yield return new WaitForSeconds(0.5f);
+				yield return new WaitForSeconds(kEffectShowDelay);
 			}
 			yield return new WaitForSeconds(0.5f);
 		}

@@ -119,8 +119,8 @@ public class MapLocationView : MonoBehaviour {
         fadedTintColor.a = 0.0f;
         nextRing.SetColor(tintColor);
 
-        AnimateScale.Do(nextRing.gameObject, EZAnimation.ANIM_MODE.FromTo, startScale, endScale, new EZAnimation.Interpolator(EZAnimation.linear), 1.0f, delay, null, null);
-        FadeSprite.Do(nextRing, EZAnimation.ANIM_MODE.FromTo, tintColor, fadedTintColor, new EZAnimation.Interpolator(EZAnimation.linear), 1.0f, delay + 0.1f, null, AnimationDelegateRingAnimationDone);
+        AnimateScale.Do(nextRing.gameObject, EZAnimation.ANIM_MODE.FromTo, startScale, endScale, new EZAnimation.Interpolator(EZAnimation.linear), kRingAnimDuration, delay, null, null);
+        FadeSprite.Do(nextRing, EZAnimation.ANIM_MODE.FromTo, tintColor, fadedTintColor, new EZAnimation.Interpolator(EZAnimation.linear), kRingAnimDuration, delay + 0.1f, null, AnimationDelegateRingAnimationDone);
 
         imageRings.Remove(nextRing);
     }
