@@ -298,8 +298,7 @@ public class LocationPreviewView : MonoBehaviour {
         }
 
         // Order the tasks to load by ID
-        List<Task> tasksToOrder = toPreview.Tasks;
-        LoadLayoutTasks(tasksToOrder, orderToLoad, toPreview.ID);
+        LoadLayoutTasks(toPreview.Tasks, orderToLoad, toPreview.ID);
 
         // load the locked dice
         int currLockedDice = 0;
@@ -316,12 +315,10 @@ public class LocationPreviewView : MonoBehaviour {
         }
         
         // load the bonuses on succed
-        List<GameNotification> rewardsToLoad = toPreview.Rewards;
-        successes.LoadModel(rewardsToLoad);
+        successes.LoadModel(toPreview.Rewards);
 
         // load the penalties on fail
-        List<GameNotification> failuresToLoad = toPreview.Failures;
-        failures.LoadModel(failuresToLoad);
+        failures.LoadModel(toPreview.Failures);
 
         // start the mag glass rad effect
         if (isVisible && !imageMagSheen.IsAnimating()) {

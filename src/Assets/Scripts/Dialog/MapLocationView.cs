@@ -85,12 +85,11 @@ public class MapLocationView : MonoBehaviour {
         List<Die.DieType> diceLocked = GameModel.Instance.GetDieLocksForLocation(model);
 
         int numRingsFired = 0;
-        float ringDelayTime = kRingAnimDelay;
 
         foreach (Die.DieType lockedDie in diceLocked) {
             Color tintColor = DieView.GetColorForDieState(lockedDie, Die.DieState.Rolling);
             FirePingRing(tintColor, 0.0f);
-            yield return new WaitForSeconds(ringDelayTime);
+            yield return new WaitForSeconds(kRingAnimDelay);
             numRingsFired++;
         }
 

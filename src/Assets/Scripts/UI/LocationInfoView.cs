@@ -64,10 +64,8 @@ public class LocationInfoView : MonoBehaviour
             failButton.Text = Localization.GetString(Localization.StringKey.UI_LocationInfo_FailButton);
         }
 
-        List<GameNotification> successEffects = toShow.Rewards;
-        successes.LoadModel(successEffects);
-        List<GameNotification> failureEffects = toShow.Failures;
-        failures.LoadModel(failureEffects);
+        successes.LoadModel(toShow.Rewards);
+        failures.LoadModel(toShow.Failures);
     }
     
     protected void Localize()
