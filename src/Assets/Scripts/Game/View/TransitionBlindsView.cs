@@ -52,8 +52,8 @@ public class TransitionBlindsView : MonoBehaviour
 			animCurrentBottom.Stop();
 		}
 		Vector3 bottomPos=goShadeBottom.transform.localPosition;
-		float ytopDiff2=yBotHide-yBotShow;
-		bottomPos.y=yBotShow+(ytopDiff2*(1.0f-showPercent));
+		float yBotDiff=yBotHide-yBotShow;
+		bottomPos.y=yBotShow+(yBotDiff*(1.0f-showPercent));
 		if (withAnimation)
 		{
 			animCurrentBottom=AnimatePosition.Do(goShadeBottom,EZAnimation.ANIM_MODE.To,bottomPos,EZAnimation.linear,durSecs,delaySecs,null,AnimationDelegateBlindsDoneAnimating); 
@@ -111,8 +111,8 @@ public class TransitionBlindsView : MonoBehaviour
 		
 		// Animate bottom
 		Vector3 bottomPos=goShadeBottom.transform.localPosition;
-		float ytopDiff2=yBotHide-yBotShow;
-		bottomPos.y=yBotShow+(ytopDiff2*(1.0f-showPercent));
+		float yBotDiff=yBotHide-yBotShow;
+		bottomPos.y=yBotShow+(yBotDiff*(1.0f-showPercent));
 		
 		float yBotDist=Mathf.Abs(goShadeBottom.transform.localPosition.y-bottomPos.y);
 		
