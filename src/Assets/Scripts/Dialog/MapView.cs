@@ -199,7 +199,7 @@ public class MapView : MonoBehaviour
 		// Move the selector
 		if (matchingView != null)
 		{
-			Vector3 worldPos = selectorParent.transform.parent.InverseTransformPoint (matchingView.transform.position);
+			Vector3 localPos = selectorParent.transform.parent.InverseTransformPoint (matchingView.transform.position);
 			
 			// Check to see if we need to cancel this animation
 			if (selectorMovementAnim != null)
@@ -207,7 +207,7 @@ public class MapView : MonoBehaviour
 				selectorMovementAnim.Stop ();
 			}
 
-			selectorMovementAnim = AnimatePosition.Do(selectorParent, EZAnimation.ANIM_MODE.To, worldPos, EZAnimation.linear, 0.25f, 0.01f, null, AnimationDelegateSelectorDoneMoving);
+			selectorMovementAnim = AnimatePosition.Do(selectorParent, EZAnimation.ANIM_MODE.To, localPos, EZAnimation.linear, 0.25f, 0.01f, null, AnimationDelegateSelectorDoneMoving);
 		}
 
 		// Set the new texture if required... don't swap with Entrance
