@@ -326,11 +326,11 @@ public class LocationPickViewController : MonoBehaviour, IActivatableViewControl
         List<Location> modelLocations = theModel.GetAvailableLocations();
         List<Location> newLocations = new List<Location>();
         
-        foreach(Location isNew in modelLocations)
+        foreach(Location location in modelLocations)
         {
-            if(!(availableLocations.Contains(isNew)))
+            if(!(availableLocations.Contains(location)))
             {
-                newLocations.Add(isNew);
+                newLocations.Add(location);
             }
         }
         
@@ -358,12 +358,12 @@ public class LocationPickViewController : MonoBehaviour, IActivatableViewControl
             {
                 yield return null;
             }
-            foreach(Location isNew in newLocations)
+            foreach(Location location in newLocations)
             {
-                smallView.LoadModel(isNew, new List<Investigator>());
-                isNew.LocationEnteredPlay();
-                mapView.AnimateLocationNew(isNew);
-                NameplateView.Instance.LoadLocation(isNew);
+                smallView.LoadModel(location, new List<Investigator>());
+                location.LocationEnteredPlay();
+                mapView.AnimateLocationNew(location);
+                NameplateView.Instance.LoadLocation(location);
                 
                 while(mapView.IsAnimating)
                 {
