@@ -319,11 +319,11 @@ public class MidnightViewController : MonoBehaviour
 		// We either have ALL effects within a location to be midnight, or NONE, so we just have one badge for the
 		// location that represents ALL of its individual effects
 		LocationEffect effectToShow = null;
-		foreach (LocationEffect isMidnight in locationEffects) {
-			if (isMidnight.Timing != LocationEffect.EffectTiming.AtMidnight) {
+		foreach (LocationEffect effect in locationEffects) {
+			if (effect.Timing != LocationEffect.EffectTiming.AtMidnight) {
 				continue;
 			}
-			effectToShow = isMidnight; break;
+			effectToShow = effect; break;
 
 		}
 		if (effectToShow != null) {
