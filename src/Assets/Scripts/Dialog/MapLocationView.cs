@@ -85,12 +85,11 @@ public class MapLocationView : MonoBehaviour {
         List<Die.DieType> diceLocked = GameModel.Instance.GetDieLocksForLocation(model);
 
         int numRingsFired = 0;
-        float ringDelayTime = kRingAnimDelay;
 
         foreach (Die.DieType lockedDie in diceLocked) {
             Color tintColor = DieView.GetColorForDieState(lockedDie, Die.DieState.Rolling);
             FirePingRing(tintColor, 0.0f);
-            yield return new WaitForSeconds(ringDelayTime);
+            yield return new WaitForSeconds(kRingAnimDelay);
             numRingsFired++;
         }
 
@@ -119,8 +118,8 @@ public class MapLocationView : MonoBehaviour {
         fadedTintColor.a = 0.0f;
         nextRing.SetColor(tintColor);
 
-        AnimateScale.Do(nextRing.gameObject, EZAnimation.ANIM_MODE.FromTo, startScale, endScale, new EZAnimation.Interpolator(EZAnimation.linear), 1.0f, delay, null, null);
-        FadeSprite.Do(nextRing, EZAnimation.ANIM_MODE.FromTo, tintColor, fadedTintColor, new EZAnimation.Interpolator(EZAnimation.linear), 1.0f, delay + 0.1f, null, AnimationDelegateRingAnimationDone);
+        AnimateScale.Do(nextRing.gameObject, EZAnimation.ANIM_MODE.FromTo, startScale, endScale, new EZAnimation.Interpolator(EZAnimation.linear), kRingAnimDuration, delay, null, null);
+        FadeSprite.Do(nextRing, EZAnimation.ANIM_MODE.FromTo, tintColor, fadedTintColor, new EZAnimation.Interpolator(EZAnimation.linear), kRingAnimDuration, delay + 0.1f, null, AnimationDelegateRingAnimationDone);
 
         imageRings.Remove(nextRing);
     }
