@@ -31,8 +31,8 @@ public class InvestigatorSelectBigView : MonoBehaviour
     {
         if(toLoad == null || toLoad.ID == Investigator.InvestigatorID.INVALID)
         {
-            string matInvestigatorID = QuickIconView.ConvertInvestigatorToResourceName(Investigator.InvestigatorID.INVALID, false);
-            ResourceWrapper.Instance.SetMaterialTexture(matInvestigatorID, matInvestigatorImage);
+            string resourceName = QuickIconView.ConvertInvestigatorToResourceName(Investigator.InvestigatorID.INVALID, false);
+            ResourceWrapper.Instance.SetMaterialTexture(resourceName, matInvestigatorImage);
             imageStatus.PlayAnim("Normal");
             SetMeshVertexColor(GameController.kDisableColor);
             buttonSelect.controlIsEnabled = false;
@@ -100,7 +100,7 @@ public class InvestigatorSelectBigView : MonoBehaviour
 
     protected void LoadMaterialForInvestigatorID(Investigator.InvestigatorID id)
     {
-        string matInvestigatorID = QuickIconView.ConvertInvestigatorToResourceName(id, false);
-        ResourceWrapper.Instance.SetMaterialTexture(matInvestigatorID, matInvestigatorImage);
+        string resourceName = QuickIconView.ConvertInvestigatorToResourceName(id, false);
+        ResourceWrapper.Instance.SetMaterialTexture(resourceName, matInvestigatorImage);
     }
 }

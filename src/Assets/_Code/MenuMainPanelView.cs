@@ -326,7 +326,7 @@ public class MenuMainPanelView : MonoBehaviour
 				yield return null;
 			}
 			// lightning time
-			float kLightningDuration = Random.Range (0.1f, 0.25f);
+			float lightningDuration = Random.Range (0.1f, 0.25f);
 			int numFlashes = Random.Range(kNumLightningFlashesMin, kNumLightningFlashesMax + 1);
 			int curFlash = 0;
 			bool isLightning = true;
@@ -339,7 +339,7 @@ public class MenuMainPanelView : MonoBehaviour
 				}
 				isLightning = !isLightning;
 				curFlash++;
-				yield return new WaitForSeconds(kLightningDuration/numFlashes);
+				yield return new WaitForSeconds(lightningDuration/numFlashes);
 			}
 			matPeopleBG.color = neutralColor;
 			AudioManager.Instance.PlaySFx(AudioManager.Instance.mainMenuLightning);
