@@ -56,8 +56,8 @@ public class MenuMainPanelView : MonoBehaviour
 	private List<EZAnimation> buttonAnimations = new List<EZAnimation>();
 	private List<UIButton> mainMenuButtons = new List<UIButton>();
 	private Vector3 buttonHidePos = new Vector3((float)5.5, -11, -0.1f);
-	private Vector3 buttonStartPos4 = new Vector3((float)5.5, (float)(yOffset), -0.1f); 
-	private Vector3 buttonStartPos3 = new Vector3((float)5.5, (float)(yOffset*1.75f), -0.1f); 
+	private Vector3 buttonStartPos4 = new Vector3((float)5.5, yOffset, -0.1f); 
+	private Vector3 buttonStartPos3 = new Vector3((float)5.5, yOffset*1.75f, -0.1f); 
 	private List<AutoSpriteControlBase> optionMenuButtons = new List<AutoSpriteControlBase>();
 	private List<AutoSpriteControlBase> helpMenuButtons = new List<AutoSpriteControlBase>();
 	

@@ -178,7 +178,7 @@ public class HelpViewController : MonoBehaviour
 				newObject.TextObj.SetCharacterSize(categoryCharSize);
 			}
 			newObject.Text = cur.Name;
-			newObject.Data = cur as System.Object;
+			newObject.Data = cur;
 		}
 		listTableOfContents.SelectedItem = listTableOfContents.GetItem(0);
 		buttonClose.gameObject.SetActiveRecursively(true);

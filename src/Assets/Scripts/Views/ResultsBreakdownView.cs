@@ -23,12 +23,12 @@ public class ResultsBreakdownView : MonoBehaviour {
 		list.ClearList(true);
 		foreach(ScoreKeeper.ScoreKeeperPair curScore in breakdown){
 			IUIListObject cloned = list.CreateItem(listItemPrefab);
-			ScoreListItemView viewItem = ((IUIObject)cloned).gameObject.GetComponent<ScoreListItemView>();
+			ScoreListItemView viewItem = cloned.gameObject.GetComponent<ScoreListItemView>();
 			viewItem.LoadScoreItem(curScore);
 		}
 		// Now add the tally item at the bottom
 		IUIListObject totalsObject = list.CreateItem(listItemPrefab);
-		ScoreListItemView totalsView = ((IUIObject)totalsObject).gameObject.GetComponent<ScoreListItemView>();
+		ScoreListItemView totalsView = totalsObject.gameObject.GetComponent<ScoreListItemView>();
 		totalsView.LoadTotalScoreItem(Localization.GetString(Localization.StringKey.UI_ResultsBreakdown_TotalLabel), ScoreKeeper.Instance.CalculateEndGameScore());
 			
 	}
