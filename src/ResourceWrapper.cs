@@ -185,9 +185,7 @@ public class ResourceWrapper : MonoBehaviour
     {
         for(int i = 0; i < pendingRequests.Count; ++i)
         {
-            PendingTextureResourceRequest pendingRequest = pendingRequests[i];
-            
-            pendingRequest.materialsToApplyTo.Remove(toRemove);
+            pendingRequests[i].materialsToApplyTo.Remove(toRemove);
         }
     }
 

@@ -34,9 +34,7 @@ public class MenuAncientOnePanelView : MonoBehaviour
 	// Called by MainMenu.. this function takes the place of Start()
 	public void LoadView() {
 
-		AncientOnePool p = new AncientOnePool();
-
-		allAncientOnes = p.GetAllAncientOnes();
+		allAncientOnes = new AncientOnePool().GetAllAncientOnes();
 
 		Debug.Log ("There are " + allAncientOnes.Count + " Ancient Ones in the pool.");
 		ShowInfo (allAncientOnes[curIndex]);
@@ -67,10 +65,8 @@ public class MenuAncientOnePanelView : MonoBehaviour
 
 	public void GetRandomAO() {
 
-		int newAO = RandFuncs.RndRange (allAncientOnes.Count);
-
 		// Set the current index
-		curIndex = newAO;
+		curIndex = RandFuncs.RndRange (allAncientOnes.Count);
 
 		// Show the new Ancient One
 		ShowInfo (allAncientOnes [curIndex]);
@@ -175,8 +171,7 @@ public class MenuAncientOnePanelView : MonoBehaviour
 		else if (attackTask.Count == 1)
 		{
 			// Center the tray
-			Vector3 newPos = new Vector3(kTaskIconTray1XPos, taskIconTray.transform.position.y, taskIconTray.transform.position.z);
-			taskIconTray.transform.position = newPos;
+			taskIconTray.transform.position = new Vector3(kTaskIconTray1XPos, taskIconTray.transform.position.y, taskIconTray.transform.position.z);
 
 			// Turn on
 			taskIconTray.SetActiveRecursively(true);
@@ -191,8 +186,7 @@ public class MenuAncientOnePanelView : MonoBehaviour
 		else if (attackTask.Count == 2)
 		{
 			// Center the tray
-			Vector3 newPos = new Vector3(kTaskIconTray2XPos, taskIconTray.transform.position.y, taskIconTray.transform.position.z);
-			taskIconTray.transform.position = newPos;
+			taskIconTray.transform.position = new Vector3(kTaskIconTray2XPos, taskIconTray.transform.position.y, taskIconTray.transform.position.z);
 			
 			// Turn on
 			taskIconTray.SetActiveRecursively(true);
@@ -207,8 +201,7 @@ public class MenuAncientOnePanelView : MonoBehaviour
 		else
 		{
 			// Center the tray
-			Vector3 newPos = new Vector3(kTaskIconTray3XPos, taskIconTray.transform.position.y, taskIconTray.transform.position.z);
-			taskIconTray.transform.position = newPos;
+			taskIconTray.transform.position = new Vector3(kTaskIconTray3XPos, taskIconTray.transform.position.y, taskIconTray.transform.position.z);
 			
 			// Turn on
 			taskIconTray.SetActiveRecursively(true);

@@ -10,9 +10,7 @@ public class MenuCreditsView : MonoBehaviour
 	#region MonoBehaviour Methods
 	private void Start() 
 	{
-		string copyRightString = "Elder Sign: Omens " + Localization.kVersionNumber + "\n© 2011 Example Publishing, Inc.\nAll Rights Reserved\nwww.publisher.example";
-
-		textCopyright.Text = copyRightString;
+		textCopyright.Text = "Elder Sign: Omens " + Localization.kVersionNumber + "\n© 2011 Example Publishing, Inc.\nAll Rights Reserved\nwww.publisher.example";
 	}
 	#endregion
 

@@ -252,8 +252,7 @@ public class MenuMainPanelView : MonoBehaviour
 	
 	protected void TutorialDialogConfirmed()
 	{
-		VideoCanvasView video = VideoCanvasView.Instance;
-		video.Done += TutorialVideoDone;
+		VideoCanvasView.Instance.Done += TutorialVideoDone;
 		VideoCanvasView.Instance.PlayVideo(VideoCanvasView.VideoType.HowToPlay1);
 		GameOptions.Instance.HelpVideo1Watched = true;
 	}
@@ -514,10 +513,9 @@ public class MenuMainPanelView : MonoBehaviour
 		{
 			AutoSpriteControlBase toHide = optionMenuButtons[i];
 			toHide.controlIsEnabled = false;
-			Vector3 finalPos = buttonHidePos;
 			buttonAnimations.Add(
 				AnimatePosition.Do(	  toHide.gameObject, EZAnimation.ANIM_MODE.To, 
-									  finalPos, EZAnimation.cubicIn, showButtonDur, 
+									  buttonHidePos, EZAnimation.cubicIn, showButtonDur, 
 									  (		numButtons) * showButtonDelay, 
 									  AnimationDelegateButtonStarted, AnimateDelegateButtonStoppedNoSound)
 				);
@@ -564,10 +562,9 @@ public class MenuMainPanelView : MonoBehaviour
 		{
 			AutoSpriteControlBase toHide = helpMenuButtons[i];
 			toHide.controlIsEnabled = false;
-			Vector3 finalPos = buttonHidePos;
 			buttonAnimations.Add(
 				AnimatePosition.Do(	  toHide.gameObject, EZAnimation.ANIM_MODE.To, 
-									  finalPos, EZAnimation.cubicIn, showButtonDur, 
+									  buttonHidePos, EZAnimation.cubicIn, showButtonDur, 
 									  (		numButtons) * showButtonDelay, 
 									  AnimationDelegateButtonStarted, AnimateDelegateButtonStoppedNoSound)
 				);
@@ -627,8 +624,7 @@ public class MenuMainPanelView : MonoBehaviour
 	protected void StopButtonAnimations()
 	{
 		for (int iterations = 0; buttonAnimations.Count > 0 || iterations > 500; iterations++) {
-			EZAnimation anim = buttonAnimations[0];
-			anim.Stop();
+			buttonAnimations[0].Stop();
 		}
 		buttonAnimations.Clear();
 	}

@@ -16,15 +16,13 @@ public class StartingItemsView : MonoBehaviour {
 			Debug.Log ("StartingItemsView - Number of Icons: "+icons.Count+" greater than number of images: "+imageRewards.Length);
 		}
 		DisableAllItemIcons();
-		Vector3 tempPos;
 		float xOffset = (kXSpacing*0.5f)*(icons.Count - 1) + gameObject.transform.position.x;
 		for(int i = 0; i < icons.Count && i < imageRewards.Length; i++)
 		{
 			string spriteAnimation = GetSpriteAnimationForItem(icons[i]);
 			imageRewards[i].Hide(false);
 			imageRewards[i].PlayAnim(spriteAnimation);
-			tempPos = new Vector3(xOffset - (i * kXSpacing), imageRewards[i].transform.position.y, imageRewards[i].transform.position.z);
-			imageRewards[i].transform.position = tempPos;
+			imageRewards[i].transform.position = new Vector3(xOffset - (i * kXSpacing), imageRewards[i].transform.position.y, imageRewards[i].transform.position.z);
 		}
 	}
 	

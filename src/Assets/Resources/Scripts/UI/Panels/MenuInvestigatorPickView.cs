@@ -101,15 +101,13 @@ public class MenuInvestigatorPickView : MonoBehaviour
     {
         this.poolTarget.gameObject.SetActiveRecursively(false);
         // get the available investigators
-        InvestigatorPool pool = new InvestigatorPool();
-        this.allInvestigators = pool.GetAllInvestigators();
+        this.allInvestigators = new InvestigatorPool().GetAllInvestigators();
 
         // load in images to all drag/drop investigators
         this.LoadInvestigatorIcons();
 
         // load in the 1st investigator
-        Investigator idInvestigator = this.allInvestigators[0];
-        this.ShowInfo(idInvestigator);
+        this.ShowInfo(this.allInvestigators[0]);
         this.investigatorButtons[0].Selected = true;
 
         // re-set the views.
