@@ -357,7 +357,7 @@ public class MenuMainPanelView : MonoBehaviour
 		menuVC.WipeToCenterFromRight();
 		
 		// wait for wipe to hit
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(MenuSystemViewController.kWipeDuration);
 		
 		menuVC.ShowInvestigatorPanel();
 		
@@ -433,7 +433,7 @@ public class MenuMainPanelView : MonoBehaviour
 		menuVC.WipeToCenterFromRight();
 		
 		// wait for wipe to hit
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(MenuSystemViewController.kWipeDuration);
 		
 		menuVC.GoToHelp();
 		
@@ -611,7 +611,7 @@ public class MenuMainPanelView : MonoBehaviour
 		menuVC.WipeToCenterFromRight();
 		
 		// wait for wipe to hit
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(MenuSystemViewController.kWipeDuration);
 		
 		menuVC.StartGameFromSaveState();
 	}
@@ -632,7 +632,7 @@ public class MenuMainPanelView : MonoBehaviour
 	protected void StopMainMenuAnimation()
 	{
 		StopCoroutine(kCoroutineMain);
-		matPeopleBG.color = new Color(0.5f,0.5f,0.5f,1);
+		matPeopleBG.color = neutralColor;
 	}
 	
 	protected void Localize()

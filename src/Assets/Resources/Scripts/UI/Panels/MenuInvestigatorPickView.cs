@@ -292,7 +292,7 @@ public class MenuInvestigatorPickView : MonoBehaviour
 
         MenuSystemViewController menuVC = GameObject.FindGameObjectWithTag(MenuSystemViewController.kTag).GetComponent<MenuSystemViewController>();
         menuVC.WipeToCenterFromRight();
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSeconds(MenuSystemViewController.kWipeDuration);
         menuVC.ShowMainPanel();
     }
 
