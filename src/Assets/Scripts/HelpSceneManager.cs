@@ -29,7 +29,7 @@ public class HelpSceneManager : MonoBehaviour
 				{
 					helpController.PopulateList();
 					helpController.PrevTopic();
-					OpenWipe();;
+					OpenWipe();
 					numFramesConsistent = -1;
 				}
 			}

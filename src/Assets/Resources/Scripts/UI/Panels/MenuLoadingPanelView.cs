@@ -3,7 +3,4 @@ using UnityEngine;
 
 public class MenuLoadingPanelView : MonoBehaviour
 {
-    public MenuLoadingPanelView()
-    {
-    }
 }
