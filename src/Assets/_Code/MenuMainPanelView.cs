@@ -56,8 +56,8 @@ public class MenuMainPanelView : MonoBehaviour
 	private List<EZAnimation> buttonAnimations = new List<EZAnimation>();
 	private List<UIButton> mainMenuButtons = new List<UIButton>();
 	private Vector3 buttonHidePos = new Vector3((float)5.5, -11, -0.1f);
-	private Vector3 buttonStartPos4 = new Vector3((float)5.5, (float)(yOffset), -0.1f); 
-	private Vector3 buttonStartPos3 = new Vector3((float)5.5, (float)(yOffset*1.75f), -0.1f); 
+	private Vector3 buttonStartPos4 = new Vector3((float)5.5, yOffset, -0.1f); 
+	private Vector3 buttonStartPos3 = new Vector3((float)5.5, yOffset*1.75f, -0.1f); 
 	private List<AutoSpriteControlBase> optionMenuButtons = new List<AutoSpriteControlBase>();
 	private List<AutoSpriteControlBase> helpMenuButtons = new List<AutoSpriteControlBase>();
 	
@@ -252,8 +252,7 @@ public class MenuMainPanelView : MonoBehaviour
 	
 	protected void TutorialDialogConfirmed()
 	{
-		VideoCanvasView video = VideoCanvasView.Instance;
-		video.Done += TutorialVideoDone;
+		VideoCanvasView.Instance.Done += TutorialVideoDone;
 		VideoCanvasView.Instance.PlayVideo(VideoCanvasView.VideoType.HowToPlay1);
 		GameOptions.Instance.HelpVideo1Watched = true;
 	}
@@ -326,7 +325,7 @@ public class MenuMainPanelView : MonoBehaviour
 				yield return null;
 			}
 			// lightning time
-			float kLightningDuration = Random.Range (0.1f, 0.25f);
+			float lightningDuration = Random.Range (0.1f, 0.25f);
 			int numFlashes = Random.Range(kNumLightningFlashesMin, kNumLightningFlashesMax + 1);
 			int curFlash = 0;
 			bool isLightning = true;
@@ -339,7 +338,7 @@ public class MenuMainPanelView : MonoBehaviour
 				}
 				isLightning = !isLightning;
 				curFlash++;
-				yield return new WaitForSeconds(kLightningDuration/numFlashes);
+				yield return new WaitForSeconds(lightningDuration/numFlashes);
 			}
 			matPeopleBG.color = neutralColor;
 			AudioManager.Instance.PlaySFx(AudioManager.Instance.mainMenuLightning);
@@ -358,7 +357,7 @@ public class MenuMainPanelView : MonoBehaviour
 		menuVC.WipeToCenterFromRight();
 		
 		// wait for wipe to hit
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(MenuSystemViewController.kWipeDuration);
 		
 		menuVC.ShowInvestigatorPanel();
 		
@@ -434,7 +433,7 @@ public class MenuMainPanelView : MonoBehaviour
 		menuVC.WipeToCenterFromRight();
 		
 		// wait for wipe to hit
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(MenuSystemViewController.kWipeDuration);
 		
 		menuVC.GoToHelp();
 		
@@ -514,10 +513,9 @@ public class MenuMainPanelView : MonoBehaviour
 		{
 			AutoSpriteControlBase toHide = optionMenuButtons[i];
 			toHide.controlIsEnabled = false;
-			Vector3 finalPos = buttonHidePos;
 			buttonAnimations.Add(
 				AnimatePosition.Do(	  toHide.gameObject, EZAnimation.ANIM_MODE.To, 
-									  finalPos, EZAnimation.cubicIn, showButtonDur, 
+									  buttonHidePos, EZAnimation.cubicIn, showButtonDur, 
 									  (		numButtons) * showButtonDelay, 
 									  AnimationDelegateButtonStarted, AnimateDelegateButtonStoppedNoSound)
 				);
@@ -564,10 +562,9 @@ public class MenuMainPanelView : MonoBehaviour
 		{
 			AutoSpriteControlBase toHide = helpMenuButtons[i];
 			toHide.controlIsEnabled = false;
-			Vector3 finalPos = buttonHidePos;
 			buttonAnimations.Add(
 				AnimatePosition.Do(	  toHide.gameObject, EZAnimation.ANIM_MODE.To, 
-									  finalPos, EZAnimation.cubicIn, showButtonDur, 
+									  buttonHidePos, EZAnimation.cubicIn, showButtonDur, 
 									  (		numButtons) * showButtonDelay, 
 									  AnimationDelegateButtonStarted, AnimateDelegateButtonStoppedNoSound)
 				);
@@ -614,7 +611,7 @@ public class MenuMainPanelView : MonoBehaviour
 		menuVC.WipeToCenterFromRight();
 		
 		// wait for wipe to hit
-		yield return new WaitForSeconds(0.5f);
+		yield return new WaitForSeconds(MenuSystemViewController.kWipeDuration);
 		
 		menuVC.StartGameFromSaveState();
 	}
@@ -627,8 +624,7 @@ public class MenuMainPanelView : MonoBehaviour
 	protected void StopButtonAnimations()
 	{
 		for (int iterations = 0; buttonAnimations.Count > 0 || iterations > 500; iterations++) {
-			EZAnimation anim = buttonAnimations[0];
-			anim.Stop();
+			buttonAnimations[0].Stop();
 		}
 		buttonAnimations.Clear();
 	}
@@ -636,7 +632,7 @@ public class MenuMainPanelView : MonoBehaviour
 	protected void StopMainMenuAnimation()
 	{
 		StopCoroutine(kCoroutineMain);
-		matPeopleBG.color = new Color(0.5f,0.5f,0.5f,1);
+		matPeopleBG.color = neutralColor;
 	}
 	
 	protected void Localize()
