@@ -32,7 +32,7 @@ public class DialogLocationResultsDialog : DialogBase
 
 		this.vDefaultPos = this.gameObject.transform.localPosition;
 		Vector3 vPos = this.vDefaultPos;
-		vPos.y += 23;
+		vPos.y += kDefaultShowYOffset;
 
 		AnimatePosition.Do(this.gameObject, EZAnimation.ANIM_MODE.From,
 				vPos, this.gameObject.transform.localPosition,

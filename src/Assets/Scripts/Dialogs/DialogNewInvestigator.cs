@@ -71,14 +71,14 @@ public class DialogNewInvestigator : DialogBase
 		AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogInvestigatorNewHitInvestigator);
 
 		AnimatePosition.Do(this.meshInvestigatorImage.gameObject, EZAnimation.ANIM_MODE.To,
-		                              this.v3InvestigatorImageGlideEnd, EZAnimation.linear, 3.0f, 0
+		                              this.v3InvestigatorImageGlideEnd, EZAnimation.linear, kGlideDur, 0
 		);
 	}
 
 	protected void AnimationDelegateTextSlamDone(EZAnimation anim)
 	{
 		AnimatePosition.Do(this.textTitle.gameObject, EZAnimation.ANIM_MODE.To,
-		                              this.v3InvestigatorNameGlideEnd, EZAnimation.linear, 3.0f, 0
+		                              this.v3InvestigatorNameGlideEnd, EZAnimation.linear, kGlideDur, 0
 		);
 	}
 	

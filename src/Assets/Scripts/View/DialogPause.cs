@@ -7,7 +7,7 @@ public class DialogPause : DialogBase
         gameObject.SetActiveRecursively(true);
         vDefaultPos = gameObject.transform.localPosition;
         Vector3 vStart = vDefaultPos;
-        vStart.y = vStart.y + 23f;
+        vStart.y = vStart.y + kDefaultShowYOffset;
         AnimatePosition.Do(gameObject, EZAnimation.ANIM_MODE.FromTo, vStart, gameObject.transform.localPosition, EZAnimation.linear, kDefaultShowDuration, 0f, null, null);
         
         AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogPauseAppear);
@@ -45,7 +45,7 @@ public class DialogPause : DialogBase
     
     protected override void AnimateHide() {
         Vector3 vEnd = vDefaultPos;
-        vEnd.y = vEnd.y + 23f;
+        vEnd.y = vEnd.y + kDefaultShowYOffset;
         AnimatePosition.Do(gameObject, EZAnimation.ANIM_MODE.To, vEnd, EZAnimation.linear, kDefaultShowDuration, 0f, null, AnimationDelegateHideAnimationDone);
         
         AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogPauseHide);

@@ -19,7 +19,7 @@ public class DialogHelpDialog : DialogBase
 		this.vDefaultPos = base.gameObject.transform.localPosition;
 
 		Vector3 vOffscreenPos = this.vDefaultPos;
-		vOffscreenPos.y += 23;
+		vOffscreenPos.y += kDefaultShowYOffset;
 		
 		Vector3 vOnscreenPos = this.vDefaultPos;
 		
@@ -39,7 +39,7 @@ public class DialogHelpDialog : DialogBase
 		this.lastUsedIndex = this.helpController.CurrentHelpIndex;
 		
 		Vector3 vOffscreenPos = this.vDefaultPos;
-		vOffscreenPos.y += 23;
+		vOffscreenPos.y += kDefaultShowYOffset;
 		
 		AnimatePosition.Do(gameObject, EZAnimation.ANIM_MODE.To, vOffscreenPos, EZAnimation.linear, kDefaultShowDuration, 0.0f, null, AnimationDelegateHideAnimationDone);
 	}

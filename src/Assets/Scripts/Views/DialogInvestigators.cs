@@ -56,7 +56,7 @@ public class DialogInvestigators : DialogBase{
 		this.vDefaultPos = base.gameObject.transform.localPosition;
 		
 		Vector3 vOffscreenPos = this.vDefaultPos;
-		vOffscreenPos.y += 23;
+		vOffscreenPos.y += kDefaultShowYOffset;
 		
 		AnimatePosition.Do(base.gameObject, EZAnimation.ANIM_MODE.FromTo, vOffscreenPos, base.gameObject.transform.localPosition, EZAnimation.linear, kDefaultShowDuration, 0.0f, null, null);
 		

@@ -41,7 +41,7 @@ public class DialogAncientOneInfo : DialogBase {
 	
 		vDefaultPos = base.gameObject.transform.localPosition;
 		Vector3 posOffscreen = vDefaultPos;
-		posOffscreen.y += 23f;
+		posOffscreen.y += kDefaultShowYOffset;
 		AnimatePosition.Do(base.gameObject, EZAnimation.ANIM_MODE.FromTo, posOffscreen, base.gameObject.transform.localPosition, EZAnimation.linear, kDefaultShowDuration);
 	
 		AncientOne curAO = modelAO;
