@@ -13,8 +13,8 @@ public class DialogSpellLockController : DialogDieBase
     public void Awake() {
         textTitle.Text = Localization.GetString(Localization.StringKey.UI_SpellLockDialog_Title);   
         
-        locationLockViewStart1 = new Vector3(-3f, kDefaultShowDuration, 0f);
-        locationLockViewStart2 = new Vector3( 3f, kDefaultShowDuration, 0f);
+        locationLockViewStart1 = new Vector3(-3f, 0.25f, 0f);
+        locationLockViewStart2 = new Vector3( 3f, 0.25f, 0f);
     }
     
     public void LoadModel (InventoryItem toUse, IDialogDieParent parentVC) {

@@ -49,7 +49,7 @@ public class DialogElderSignVictory : DialogBase
 		Camera toShake = Camera.mainCamera;
 		
 		AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogGameOverStart);
-		Crash animCrash = Crash.Do(toShake.gameObject, new Vector3(kDefaultShowDuration, kDefaultShowDuration, 0.0f), -0.75f, 0.0f, null ,null);
+		Crash animCrash = Crash.Do(toShake.gameObject, new Vector3(0.25f, 0.25f, 0.0f), -0.75f, 0.0f, null ,null);
 		
 		// Wait for a shakin!
 		yield return new WaitForSeconds(kShakeDur - kFadeToBlackDur);

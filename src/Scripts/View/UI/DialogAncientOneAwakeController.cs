@@ -38,7 +38,7 @@ public class DialogAncientOneAwakeController : DialogBase {
 		Camera toShake = Camera.mainCamera;
 		GameModel gm = GameModel.Instance;
 		
-		Crash crashAnimation = Crash.Do(toShake.gameObject, new Vector3 (kDefaultShowDuration, kDefaultShowDuration, 0), -0.75f);
+		Crash crashAnimation = Crash.Do(toShake.gameObject, new Vector3 (0.25f, 0.25f, 0), -0.75f);
 		AudioManager.Instance.PlaySFx(AudioManager.Instance.dialogGameOverStart);
 		yield return new WaitForSeconds  (2.5f);
 
