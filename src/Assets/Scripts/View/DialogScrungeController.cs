@@ -83,30 +83,30 @@ public class DialogSelectInventoryType : DialogBase
     }
     
     public override void ConfirmDialog() {
-        bool showAnim = ((GameModel.Instance.ActiveInvestigator.ID == Investigator.InvestigatorID.DRIFTER));
+        bool isDrifter = (GameModel.Instance.ActiveInvestigator.ID == Investigator.InvestigatorID.DRIFTER);
         while (commonItem.Qty > 0) {
-            if (showAnim) {
+            if (isDrifter) {
                 scroungeList.Add(new GameNotification(GameNotification.GameNotificationType.CommonItemCurrent,1));
             }
             commonItem.Qty--;
         }
         
         while (uniqueItem.Qty > 0) {
-            if (showAnim) {
+            if (isDrifter) {
                 scroungeList.Add(new GameNotification(GameNotification.GameNotificationType.UniqueItemCurrent,1));
             }
             uniqueItem.Qty--;
         }
         
         while (spellItem.Qty > 0) {
-            if (showAnim) {
+            if (isDrifter) {
                 scroungeList.Add(new GameNotification(GameNotification.GameNotificationType.SpellCurrent,1));
             }
             spellItem.Qty--;
         }
         
         while (clueItem.Qty > 0) {
-            if (showAnim) {
+            if (isDrifter) {
                 scroungeList.Add(new GameNotification(GameNotification.GameNotificationType.ClueCurrent,1));
             }
             clueItem.Qty--;
