@@ -171,7 +171,7 @@ public class DialogDieToSingleController : DialogDieBase {
 	
 	// Respond to the Photographer request for the enxt level of investigation.
 	protected Die.DieResult PhotoographerAbilityGetNextInvestigation(Die modelDie) {
-		Die.DieResult currentResult = (Die.DieResult)(modelDie.Result-1);
+		Die.DieResult currentResult = modelDie.Result-1;
 		if (modelDie.Faces.Contains(currentResult)) {
 			return currentResult;
 		}

@@ -84,8 +84,7 @@ public class DialogInvestigatorDeadController : DialogBase {
 	// Called when the application is waking back up to refresh 'materials' (not their resources, mind you).
 	protected void LoadTextures() {
 		// Set up the death texture, just to be sure its not cleared when paused.
-		string matDeathFilepath = kMatDeathResource;
-		ResourceWrapper.Instance.SetMaterialTexture(matDeathFilepath, this.matDeath);
+		ResourceWrapper.Instance.SetMaterialTexture(kMatDeathResource, this.matDeath);
 		
 
 		// Load the BG
