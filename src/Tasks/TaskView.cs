@@ -365,7 +365,7 @@ public class TaskView : MonoBehaviour
         cloneMesh.colors = colors;
         foreach (TaskIconView iconView in taskIcons)
         {
-            iconView.SetDisabled(isEnabled);
+            iconView.SetEnabled(isEnabled);
         }
     }
 

@@ -208,7 +208,7 @@ public class TaskIconView : MonoBehaviour {
 		}
 	}
 	
-	public void SetDisabled(bool isEnabled)
+	public void SetEnabled(bool isEnabled)
 	{
 		if (isEnabled){
 			imageIcon.SetColor(GameController.kEnabledColor);
